@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SetOff : MonoBehaviour
+{
+    public GameObject setObject;
+    public bool isActive;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LootJournalItem : MonoBehaviour
+{
+	public Image imag;
+	public Text text;
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BuyResource : MonoBehaviour 
+{
+	public GameController gc;
+	public Image imgRes;
+	public Text txtRes;
+	public Text txtCount;
+	public Text txtCost;
+
+	public ItemType itemt;
+	public int count;
+	public int cost;
+	public string txt;
+	public Sprite sp;
+
+	void Awake()
+	{
+		imgRes.sprite = sp;
+		txtRes.text = ItemsSetup.Instance.GetName(itemt);
+		txtCost.text = cost.ToString();
+		txtCount.text = "x" + count.ToString();
+	}
+
+	public void BuyR()
+	{
+		if (gc.scores >= cost)
+		{
+			bool b = false;
+			if (GameController.Instance.playerData.InventorySize < GameController.Instance.playerData.InventoryMaxSize)
+			{
+				b = true;
+			}
+			else
+			{
+				if (InventoryBackpack.Instance.HaveItem(itemt))
+				{
+					b = true;
+				}
+			}
+			if(b)
+			{
+				gc.LootTheItem(itemt, count, false);
+				gc.scores -= cost;
+				LANRIDORFlurry.Instance.pSetEventKeyVal("Buy Item", itemt.ToString());
+			}
+			else
+			{
+				LootJournal.Instance.AddText("Your inventory is full");
+			}
+		}
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class MapaPoint : MonoBehaviour {
+    public MapPointHolder.MapPointType type;
+}
