@@ -350,8 +350,8 @@ public class Console : MonoBehaviour
     private void Start()
     {
         visibleLogs = new List<int>();
-        DeleteLogs();
         LoadLogs();
+        DeleteLogs();
         InitInfoHolder();
         InitLogHolder();
 

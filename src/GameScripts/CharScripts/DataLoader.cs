@@ -34,6 +34,7 @@ public class DataLoader : MonoBehaviour
                 for (int i = 0; i < recipes.Length; i++)
                 {
                     strLine = strLines[i].Split('\t');
+                    recipes[i] = new CraftingRecipe();
                 }
             }
             else if (k == 50)
@@ -63,10 +64,12 @@ public class DataLoader : MonoBehaviour
 
                     for (int j = 0; j < (strLine.Length - 1) / 2; j++)
                     {
+                        recipes[i].ingredients[j] = new CraftingIngredient();
                         recipes[i].ingredients[j].type = (ItemType)(int)System.Enum.Parse(typeof(ItemType), strLine[j * 2 + 1]);
                         recipes[i].ingredients[j].count = int.Parse(strLine[j * 2 + 2]);
                     }
                 }
+                ItemsSetup.Instance.recipes = recipes;
             }
         }
     }

@@ -149,6 +149,8 @@ public class PlayerController : MonoBehaviour
 	{
 		if (Coll.gameObject.GetComponent<CraftingObject>())
 			craftingObjects.Add(Coll.GetComponent<CraftingObject>());
+		if (Coll.CompareTag("Loot"))
+			GameController.Instance.ProcessLoot(Coll, true);
 		if (Coll.gameObject.layer == LayerMask.NameToLayer("Water"))
 			Water = true;
 	}
@@ -156,6 +158,8 @@ public class PlayerController : MonoBehaviour
 	{
 		if (Coll.gameObject.GetComponent<CraftingObject>())
 			craftingObjects.Remove(Coll.GetComponent<CraftingObject>());
+		if (Coll.CompareTag("Loot"))
+			GameController.Instance.ProcessLoot(Coll, false);
 
 		if (Coll.gameObject.layer== LayerMask.NameToLayer("Water"))
 			Water = false;

@@ -240,7 +240,7 @@ public class PlayerData : MonoBehaviour
     {
         UpdateHealth();
 
-        if (gameState == GameState.InGame)
+        if (gameState != GameState.Pause)
         {
             if (useEnergy)
             {

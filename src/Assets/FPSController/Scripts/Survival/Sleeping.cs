@@ -1,0 +1,49 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Кровать: сон проматывает время и восстанавливает энергию полностью 
+/// </summary>
+public class Sleeping : MonoBehaviour
+{
+	public float sleepSeconds = 3f;
+	public float timeSpend = 0.3f;
+
+	public void Sleeeep()
+	{
+		StartCoroutine(Sleep());
+	}
+
+	IEnumerator Sleep()
+	{
+		GameController gc = GameController.Instance;
+		gc.btnSleep.SetActive(false);
+		gc.textSleeping.SetActive(true);
+		gc.faderBlack1.color = Color.black;
+		gc.faderBlack2.color = Color.black;
+		for (int i = 0; i < 20; i++)
+		{
+			gc.daynight.AddTime(timeSpend / 20f);
+			gc.daynight.UpdateTime();
+			yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(sleepSeconds / 20f));
+		}
+		gc.playerData.ChangeMaxEnergy(gc.playerData.maxEnergyMax);
+		gc.playerData.ChangeEnergy(gc.playerData.energyMax);
+		gc.faderBlack1.color = Color.clear;
+		gc.faderBlack2.color = Color.clear;
+		gc.textSleeping.SetActive(false);
+		gc.btnSleep.SetActive(true);
+	}
+
+	void OnTriggerEnter(Collider coll)
+	{
+		if (coll.CompareTag("Player"))
+			GameController.Instance.btnSleep.SetActive(true);
+	}
+
+	void OnTriggerExit(Collider coll)
+	{
+		if (coll.CompareTag("Player"))
+			GameController.Instance.btnSleep.SetActive(false);
+	}
+}

@@ -1,0 +1,6 @@
+public enum buildMode
+{
+    None,
+    Normal,
+    OnlyFloorCraft
+}

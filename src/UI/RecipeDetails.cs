@@ -1,0 +1,59 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Выбранный рецепт: сколько каждого ингредиента есть и сколько нужно 
+/// </summary>
+public class RecipeDetails : MonoBehaviour
+{
+	private static RecipeDetails _instance;
+	public CraftingRecipe recipe;
+	public Text resultText;
+	public Text ingredientsText;
+	public GameObject craftButton;
+
+	public static RecipeDetails Instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				_instance = FindObjectOfType<RecipeDetails>();
+			}
+			return _instance;
+		}
+	}
+
+	public void Show(CraftingRecipe craftingRecipe)
+	{
+		recipe = craftingRecipe;
+		UpdateCount();
+	}
+
+	public void UpdateCount()
+	{
+		if (recipe == null || recipe.ingredients == null)
+		{
+			return;
+		}
+		resultText.text = ItemsSetup.Instance.GetName(recipe.result);
+		string text = "";
+		foreach (CraftingIngredient ingredient in recipe.ingredients)
+		{
+			text += ItemsSetup.Instance.GetName(ingredient.type) + " " + RecipesWindow.Count(ingredient.type) + "/" + ingredient.count + "\n";
+		}
+		ingredientsText.text = text.TrimEnd('\n');
+		craftButton.SetActive(RecipesWindow.CanCraft(recipe));
+	}
+
+	/// <summary>
+	/// Кнопка крафта: есть только когда всего хватает 
+	/// </summary>
+	public void Craft()
+	{
+		if (recipe != null && RecipesWindow.CanCraft(recipe))
+		{
+			GameController.Instance.CraftItem(recipe);
+		}
+	}
+}
