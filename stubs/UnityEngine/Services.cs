@@ -46,7 +46,12 @@ namespace UnityEngine
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
-        internal static void Raise(string m, string st, LogType t) => logMessageReceived?.Invoke(m, st, t);
+        internal static void Raise(string m, string st, LogType t)
+        {
+            if (logMessageReceived == null) return;
+            foreach (LogCallback h in logMessageReceived.GetInvocationList())
+                try { h(m, st, t); } catch (Exception) { } // like Unity, a listener's fault does not stop the log
+        }
         internal static void Reset() => logMessageReceived = null;
 
         public static string persistentDataPath
