@@ -315,7 +315,7 @@ public class PlayerData : MonoBehaviour
             if (healthInfoTimer > 0.0f)
             {
                 healthInfoTimer -= Time.deltaTime;
-                if (healthInfoTimer < 0.0f)
+                if (healthInfoTimer <= 0.0f)
                 {
                     healthInfoTimer = LOW_HEALTH_INFO_TIME;
                     LootJournal.Instance.AddText("I should die soon", null);
