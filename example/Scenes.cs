@@ -534,6 +534,7 @@ public static class Scenes
 
         // The inspector values of the game controller and the player's data
         skip.gameController = gc;
+        buy.gc = gc;
         gc.rewardedVideo = rewarded;
         gc.cooldown = cooldown; gc.cooldownArrow = cooldownArrow;
         gc.cameraAnimator = camAnimator;
