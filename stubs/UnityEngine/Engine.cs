@@ -279,6 +279,7 @@ namespace UnityEngine
             switch (v)
             {
                 case Object o: return map.TryGetValue(o, out var m) ? m : o;
+                case Events.UnityEventBase e: return Activator.CreateInstance(e.GetType());
                 case Array a:
                     var na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                     for (int i = 0; i < a.Length; i++) na.SetValue(Map(a.GetValue(i), map), i);
