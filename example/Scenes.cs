@@ -298,7 +298,7 @@ public static class Scenes
         var holder = Obj("Points", map).AddComponent<MapPointHolder>();
         holder.iconPrefab = mapIcon;
         holder.sprites = new[] { new Sprite { name = "PlayerIcon" }, new Sprite { name = "ElkaIcon" }, new Sprite { name = "Invisible" } };
-        var fog = map.AddComponent<FogOfWar>();
+        var fog = Obj("FogOfWar").AddComponent<FogOfWar>();
         fog.stats = holder;
         fog.maskTexture = Img("MaskTexture", map);
         fog.maskSprite = Img("Mask", map);
@@ -446,7 +446,7 @@ public static class Scenes
         Box(partOfMap, 1, 1, 1, true);
         var pom = partOfMap.AddComponent<PartOfMap>();
         pom.iPart = 1; pom.mapa = map; pom.partmapa = part1; pom.coin = partOfMap.AddComponent<AudioSource>();
-        Obj("Rock", null, 100, 1, 100).tag = "Optimize";
+        Obj("FarRock", null, 100, 1, 100).tag = "Optimize";
         Obj("InitWorld").AddComponent<InitWorld>().prefabs = new Object[] { snowman };
 
         var christmas = Obj("ChristmasWorld").AddComponent<ChristmasWorld>();
