@@ -28,7 +28,7 @@ public class BuildTests : Play
         Assert.Equal(0, Obj("Canvas/Game/Playing/BtnCreate").transform.localScale.x);
 
         Run("click GameController GameController.UseItem 16", "frames 2", "click Creator Creator.CancelCreate", "frames 1");
-        Assert.Single(Object.FindObjectsOfType<CraftingObject>().Where(c => c.name == "Campfire(Clone)"));
+        Assert.Single(Object.FindObjectsOfType<CraftingObject>(), c => c.name == "Campfire(Clone)");
         Assert.Equal(1, Count(ItemType.Campfire));
         Assert.Single(GC.buildsaver.builds);
         NoExceptions();
