@@ -162,7 +162,7 @@ public class GameController : MonoBehaviour {
         StartCoroutine(WorkAnimation(OnRoughWakeUp, 3f));
         StartCoroutine(FastTimeSpend(3f, 0.3f));
     }
-    IEnumerator FastTimeSpend(float seconds, float timeSpend) {
+    public IEnumerator FastTimeSpend(float seconds, float timeSpend) {
         for (int i = 0; i < 20; i++){ 
             daynight.AddTime(timeSpend / 20f);
             daynight.UpdateTime();

@@ -21,12 +21,7 @@ public class Sleeping : MonoBehaviour
 		gc.textSleeping.SetActive(true);
 		gc.faderBlack1.color = Color.black;
 		gc.faderBlack2.color = Color.black;
-		for (int i = 0; i < 20; i++)
-		{
-			gc.daynight.AddTime(timeSpend / 20f);
-			gc.daynight.UpdateTime();
-			yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(sleepSeconds / 20f));
-		}
+		yield return StartCoroutine(gc.FastTimeSpend(sleepSeconds, timeSpend));
 		gc.playerData.ChangeMaxEnergy(gc.playerData.maxEnergyMax);
 		gc.playerData.ChangeEnergy(gc.playerData.energyMax);
 		gc.faderBlack1.color = Color.clear;
