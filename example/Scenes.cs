@@ -468,14 +468,14 @@ public static class Scenes
         var pointer = Obj("Pointer", player).AddComponent<Pointer>();
         player.AddComponent<MapaPoint>().type = MapPointHolder.MapPointType.Player;
 
-        var vehicleButton = Obj("Vehicles");
-        var boatObj = Obj("Boat", vehicleButton, 60, 1, -30);
+        var vehicles = Obj("Vehicles");
+        var boatObj = Obj("Boat", vehicles, 60, 1, -30);
         Box(boatObj, 2, 1, 3, true);
         boatObj.AddComponent<Rigidbody>().useGravity = false;
         boatObj.AddComponent<VehicleBoat>().playerPlace = Obj("Seat", boatObj, 0, 0.5f, 0).transform;
         foreach (var (name, x) in new[] { ("Car", -40f), ("Airplane", -60f) })
         {
-            var v = Obj(name, vehicleButton, x, 1, 40);
+            var v = Obj(name, vehicles, x, 1, 40);
             Box(v, 2, 1, 4, true);
             var rb = v.AddComponent<Rigidbody>();
             var wheel = Obj("Wheel", v, 0, -0.4f, 0).transform;
