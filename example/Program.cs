@@ -89,6 +89,7 @@ public static class Host
 
     public static void Tap(GameObject g)
     {
+        if (!g.activeInHierarchy || g.transform.lossyScale.x == 0) return;
         var data = new PointerEventData();
         var b = g.GetComponent<Button>();
         if (b != null && b.interactable) b.onClick.Invoke();

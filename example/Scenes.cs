@@ -181,7 +181,7 @@ public static class Scenes
             Stats<ItemStats>(ItemType.Toy, ItemUsingType.Loot, itemsGrade.Normal),
             Build(ItemType.Campfire, campfire, buildMode.Normal),
             Build(ItemType.Wall, wall, buildMode.OnlyFloorCraft),
-            Build(ItemType.Boat, boat, buildMode.Normal),
+            Build(ItemType.Boat, boat, buildMode.None),
         };
         items.recipes = new CraftingRecipe[0];
         catalogue.AddComponent<DataLoader>();
@@ -219,7 +219,7 @@ public static class Scenes
         screenItem.ToolImage = Img("Tool", screenItemGo);
         screenItem.FillArea = Img("Fill", screenItemGo);
         screenItem.PercentText = Txt("Percent", screenItemGo);
-        var journal = Obj("LootJournal", playing).AddComponent<LootJournal>();
+        var journal = Obj("LootJournal", game).AddComponent<LootJournal>();
         journal.lootJournalItem = journalItem;
         Obj("Status", playing).AddComponent<StatusController>().statusPrefab = statusPrefab;
         var hot = Obj("HotPanel", playing).AddComponent<InventoryHotPanel>();
@@ -359,12 +359,15 @@ public static class Scenes
         var cam = Obj("FirstPersonCharacter", player, 0, 0.6f, 0);
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
-        var camAnimator = cam.AddComponent<Animator>();
+        cam.AddComponent<Animator>();
         cam.AddComponent<AudioSource>();
         cam.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
         cam.AddComponent<UnityStandardAssets.ImageEffects.BloomOptimized>();
         skip.playIntro = cam.AddComponent<PlayIntro>();
-        cam.AddComponent<AnimationEventsHelper>().weaponController = wc;
+        var weapon = Obj("Weapon", cam);
+        var weaponAnimator = weapon.AddComponent<Animator>();
+        weaponAnimator.AddEvent("Attack", "MeleeTriggerOff", 0.5f);
+        weapon.AddComponent<AnimationEventsHelper>().weaponController = wc;
         var strength = cam.AddComponent<WeaponsStrenght>();
         strength.screenItem = screenItem;
         var underwater = cam.AddComponent<UnderwaterCamera>();
@@ -381,7 +384,7 @@ public static class Scenes
         var target = Obj("BuildTarget", player, 0, 0, 3);
         var melee = Obj("Melee", player, 0, 0, 1.5f);
         wc.meleeTrigger = Box(melee, 1.5f, 2, 2, true, false);
-        wc.cameraAnimator = camAnimator;
+        wc.cameraAnimator = weaponAnimator;
         wc.playingPanel = playing;
         wc.BoxPanel = boxPanel;
         wc.weapons = new[] { ItemType.Fists, ItemType.Axe, ItemType.Bow, ItemType.FishingPole }
@@ -406,13 +409,12 @@ public static class Scenes
         dn.skybox = new Material { name = "Skybox" };
         dn.infoBox = Obj("Info", dayNight);
         dn.infoText = Txt("InfoText", dn.infoBox);
-        var ground = Obj("Ground", null, 0, -0.5f, 0);
-        Box(ground, 400, 1, 400, false);
-        var lakeBed = Obj("LakeBed", null, 60, -6, -40);
-        Box(lakeBed, 40, 2, 40, false);
-        var lake = Obj("Lake", null, 60, -2.25f, -40);
+        // The ground around the lake; its water reaches a little above the surface, and no collider lies under it
+        foreach (var (x, z, sx, sz) in new[] { (-80f, 0f, 240f, 400f), (140f, 0f, 120f, 400f), (60f, -130f, 40f, 140f), (60f, 90f, 40f, 220f) })
+            Box(Obj("Ground", null, x, -0.5f, z), sx, 1, sz, false);
+        var lake = Obj("Lake", null, 60, -2.75f, -40);
         lake.layer = LayerMask.NameToLayer("Water");
-        Box(lake, 40, 5.5f, 40, true);
+        Box(lake, 40, 8.5f, 40, true);
         var waterUp = Obj("WaterUp", null, 60, 0.5f, -40);
         var waterDown = Obj("WaterDown", null, 60, -2, -40);
         waterDown.SetActive(false);
@@ -462,6 +464,7 @@ public static class Scenes
             var fw = Obj("Firework", e); fw.SetActive(false);
             elka.fireworks = new[] { fw };
             e.AddComponent<MapaPoint>().type = MapPointHolder.MapPointType.Invisible;
+            Resource("Gifts", 30 + 10 * i, 24, ItemType.Toy, 10, 10);
             return elka;
         }).ToArray();
         var elkaController = Obj("ElkaController").AddComponent<ElkaController>();
@@ -499,7 +502,7 @@ public static class Scenes
         carcass.startCount = new[] { 2 }; carcass.P = new float[] { 0 };
         carcass.enabled = false;
 
-        var flowerTree = Obj("FlowerTree", null, -10, 1, -40);
+        var flowerTree = Resource("FlowerTree", -10, -40, ItemType.Wood, 1, 1, 100).gameObject;
         var tree = flowerTree.AddComponent<TreeController>();
         tree.loot = new CraftingRecipe { result = ItemType.Wood, ingredients = new[] { new CraftingIngredient { type = ItemType.Wood, count = 1 } } };
         var flower = Obj("Flower", null, -10, 1, -39).AddComponent<Flower>();
@@ -537,7 +540,7 @@ public static class Scenes
         buy.gc = gc;
         gc.rewardedVideo = rewarded;
         gc.cooldown = cooldown; gc.cooldownArrow = cooldownArrow;
-        gc.cameraAnimator = camAnimator;
+        gc.cameraAnimator = weaponAnimator;
         gc.playerController = pc; gc.weaponController = wc; gc.clothController = cc;
         gc.ScreenWin = win; gc.ScreenLose = lose; gc.ScreenGameGUI = game; gc.tutor = tutor; gc.intro = intro;
         gc.joy = joy; gc.joystickImage = joyImage;
@@ -567,6 +570,7 @@ public static class Scenes
         pd.barOxygen = oxygenBar; pd.barWater = water; pd.barWarm = warm;
         pd.WeaponStats = weaponStats; pd.ArmorStats = armorStats;
         pd.maxEnergyText = "I am tired";
+        pd.maxEnergyRegenPerSecond = -0.5f;
         pd.warmText = "I am freezing";
         pd.counterKilled = new List<int>(); pd.counterGathered = new List<int>();
 

@@ -5,26 +5,26 @@ using Xunit;
 public class EquipmentTests : Play
 {
     const string Swing = "tap Canvas/Game/Playing/BtnAttack";
-    const string SwingEnds = "click FPSController/FirstPersonCharacter AnimationEventsHelper.MeleeTriggerOff";
 
     [Fact]
     public void AToolWearsByAttacksUntilItBreaksAndTheCarcassCanBeLooted()
     {
         Begin();
         GC.LootTheItem(ItemType.Axe);
-        Host.Tap(InventoryBackpack.Instance.itemsDictionary[ItemType.Axe].gameObject);
-        Run("frames 1");
+        Use(ItemType.Axe);
+        Run("tap Canvas/Game/Inventory/Close", "frames 1");
         Assert.Equal("Axe", Get("FPSController", "WeaponController.currentWeaponType"));
         Assert.Equal(ItemType.Axe, InventoryEquipped.Instance.items.Single().type);
         Assert.Equal("100%", Get("Canvas/Game/Playing/ScreenItem/Percent", "Text.text"));
         Assert.Equal("Axe", C<ScreenItem>("Canvas/Game/Playing/ScreenItem").ToolImage.sprite.name);
 
-        Run("move FPSController -30 1 -42", "frames 2", Swing, "frames 2", Swing, "frames 2");
+        // a tap during the swing is refused; the swing's animation event ends it
+        Run("move FPSController -30 1 -42", "frames 2", Swing, "frames 2", Swing, "frames 50");
         Assert.Equal(60, C<BotController>("Deer").HealthCurrent);
         Assert.StartsWith("66.6", Get("Canvas/Game/Playing/ScreenItem/Percent", "Text.text"));
         Assert.Contains("Attack", GC.weaponController.cameraAnimator.triggers);
-        Run(SwingEnds, "frames 1", Swing, "frames 2", SwingEnds, "frames 1", Swing, "frames 2", SwingEnds);
-        Assert.True(C<BotController>("Deer").isDead || C<BotController>("Deer").HealthCurrent <= 0);
+        Run(Swing, "frames 50", Swing, "frames 50");
+        Assert.True(C<BotController>("Deer").isDead);
         Run("frames 60");
         Assert.Equal("Fists", Get("FPSController", "WeaponController.currentWeaponType"));
         Assert.Equal(0, Count(ItemType.Axe));
@@ -45,20 +45,20 @@ public class EquipmentTests : Play
         GC.LootTheItem(ItemType.SmallBag);
         GC.LootTheItem(ItemType.BigBag);
         int max = PD.InventoryMaxSize;
-        Host.Tap(InventoryBackpack.Instance.itemsDictionary[ItemType.Jacket].gameObject);
-        Run("frames 2");
+        Use(ItemType.Jacket);
         Assert.Equal(120, PD.healthMax);
-        Assert.Equal("30%", Get("Canvas/Game/Playing/Armor", "Text.text"));
         Assert.Equal("Jacket", GC.Body.SlotImage.sprite.name);
         Assert.Equal(0, Count(ItemType.Jacket));
 
-        Run("click GameController GameController.Wear SmallBag");
+        Run("tap Canvas/Game/Inventory/Backpack/SmallBagInventoryItem(Clone)");
         Assert.Equal(max + 5, PD.InventoryMaxSize);
-        Run("click GameController GameController.Wear BigBag");
+        Run("tap Canvas/Game/Inventory/Backpack/BigBagInventoryItem(Clone)");
         Assert.Equal(max + 10, PD.InventoryMaxSize);
         Assert.Equal(ItemType.BigBag, GC.clothController.weared[global::Slot.bag].Stats.type);
         Run("tap Canvas/Game/Inventory/Clothes/Bag");
         Assert.True(GC.clothController.weared.ContainsKey(global::Slot.bag));
+        Run("tap Canvas/Game/Inventory/Close", "frames 2");
+        Assert.Equal("30%", Get("Canvas/Game/Playing/Armor", "Text.text"));
 
         PD.ChangeHealth(-10);
         Assert.InRange(PD.healthCurrent, 112, 113);
@@ -67,7 +67,7 @@ public class EquipmentTests : Play
         Run("frames 2");
         Assert.Equal("0%", Get("Canvas/Game/Playing/Armor", "Text.text"));
 
-        Run("tap Canvas/Game/Inventory/Clothes/Body");
+        Run("tap Canvas/Game/Playing/BtnInventory", "tap Canvas/Game/Inventory/Clothes/Body");
         Assert.Equal(1, Count(ItemType.Jacket));
         Assert.Equal(100, PD.healthMax);
         Assert.False(GC.clothController.weared.ContainsKey(global::Slot.body));

@@ -40,12 +40,14 @@ public class InventoryTests : Play
     {
         Begin();
         int tries = 0;
-        Run("move FPSController 38 1 -40", "frames 2");
-        while (Count(ItemType.Fish) == 0 && tries++ < 50) Run(Loot, "frames 80");
-        Assert.InRange(tries, 2, 49);
-        Run("move FPSController 36 1 -30", "frames 2", Loot, "frames 80");
+        Gather(38, -40);
+        Assert.False(Obj("Canvas/Game/Playing/BtnLoot").activeSelf);
+        Run(Loot, "frames 80");
+        while (Count(ItemType.Fish) == 0 && tries++ < 50) Gather(38, -40);
+        Assert.InRange(tries, 1, 49);
+        Gather(36, -30);
         Assert.Equal(1, Count(ItemType.Bottle));
-        Run("move FPSController 15 1 -10", "frames 2", Loot, "frames 80");
+        Gather(15, -10);
         Assert.Equal(50, GC.scores);
     }
 
@@ -56,22 +58,24 @@ public class InventoryTests : Play
         var chest = C<LootItem>("Chest");
         Assert.NotEmpty(chest.whatToLoot);
         Assert.All(chest.whatToLoot, i => Assert.NotEqual(itemsGrade.Map, ItemsSetup.Instance.itemsDictionary[i.type].Grade));
-        int kinds = chest.whatToLoot.Select(i => i.type).Distinct().Count();
+        int kinds = chest.whatToLoot.Count;
+        Assert.Equal(kinds, chest.whatToLoot.Select(i => i.type).Distinct().Count());
+        // the chest drew Bottle twice: its entry holds the sum
+        int bottles = chest.whatToLoot.Single(i => i.type == ItemType.Bottle).count;
         Run("move FPSController 20 1 0", "frames 2", Loot, "frames 80");
         Assert.Equal(0, Time.timeScale);
         Assert.True(Obj("Canvas/Game/BoxPanel").activeSelf);
         Assert.Equal(kinds + " / 6", Get("Canvas/Game/BoxPanel/Counter", "Text.text"));
-        var first = BoxPack.Instance.items[0];
-        int n = first.count;
+        var first = BoxPack.Instance.itemsDictionary[ItemType.Bottle];
+        Assert.Equal(bottles, first.count);
         Host.Tap(first.gameObject);
         Run("frames 1");
-        Assert.Equal(n, Count(first.type));
+        Assert.Equal(bottles, Count(ItemType.Bottle));
         Assert.True(InventoryBackpackBox.Instance.HaveItem(first.type));
         Run("tap Canvas/Game/BoxPanel/Close", "frames 1");
         Assert.False(Obj("Canvas/Game/BoxPanel").activeSelf);
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(kinds - 1, chest.whatToLoot.Count);
-        Assert.Equal(kinds - 1, chest.whatToLoot.Select(i => i.type).Distinct().Count());
         Assert.DoesNotContain(chest.whatToLoot, i => i.type == first.type);
         if (kinds == 1) { Run("frames 80"); Assert.Null(Obj("Chest")); }
         NoExceptions();
@@ -81,7 +85,7 @@ public class InventoryTests : Play
     public void BuyingNeedsScoresAndRoom()
     {
         Begin();
-        Run("tap Canvas/Game/Inventory/Shop/BuyWood");
+        Run("tap Canvas/Game/Playing/BtnInventory", "tap Canvas/Game/Inventory/Shop/BuyWood");
         Assert.Equal(0, Count(ItemType.Wood));
         GC.scores = 25;
         Run("tap Canvas/Game/Inventory/Shop/BuyWood");
@@ -106,12 +110,11 @@ public class InventoryTests : Play
         Host.Tap(InventoryHotPanel.Instance.itemsDictionary[ItemType.Meat].gameObject);
         Assert.Equal(1, Count(ItemType.Meat));
         Assert.Equal(1, InventoryHotPanel.Instance.itemsDictionary[ItemType.Meat].count);
-        Host.Tap(InventoryBackpack.Instance.itemsDictionary[ItemType.Meat].gameObject);
+        GC.LootTheItem(ItemType.Wood, 3);
+        Use(ItemType.Meat);
         Run("frames 1");
         Assert.False(InventoryHotPanel.Instance.HaveItem(ItemType.Meat));
         Assert.False(InventoryBackpack.Instance.HaveItem(ItemType.Meat));
-        GC.LootTheItem(ItemType.Wood, 3);
-        Run("tap Canvas/Game/Playing/BtnInventory", "frames 1");
         Assert.Equal("3", InventoryBackpack.Instance.itemsDictionary[ItemType.Wood].countText.text);
         NoExceptions();
     }

@@ -45,6 +45,21 @@ public abstract class Play : IDisposable
         Run("frames 5", "click intro IntroAndSkip.SetStart", "frames 450", "tap Canvas/Tutor/Close", "frames 2");
     }
 
+    /// Walks from the start, out of every resource's reach, to a resource and gathers it with the Loot button.
+    protected void Gather(int x, int z) =>
+        Run("move FPSController 0 1 0", "frames 2", $"move FPSController {x} 1 {z}", "frames 2", "tap Canvas/Game/Playing/BtnLoot", "frames 80");
+
+    /// Opens the inventory and taps an item in the backpack.
+    protected void Use(ItemType t) => Run("tap Canvas/Game/Playing/BtnInventory", $"tap Canvas/Game/Inventory/Backpack/{t}InventoryItem(Clone)");
+
+    /// Saves, quits and starts the program again.
+    protected void Restart()
+    {
+        Run("tap Canvas/Game/Playing/BtnSave");
+        Application.Quit();
+        Start();
+    }
+
     protected int Count(ItemType t) => InventoryBackpack.Instance.itemsDictionary.TryGetValue(t, out var i) ? i.count : 0;
 
     protected void NoExceptions() => Assert.DoesNotContain(logs, l => l.StartsWith("Exception"));

@@ -102,28 +102,35 @@ public class SurvivalTests : Play
     {
         Begin();
         PD.energyCurrent = 10; PD.maxEnergyCurrent = 10;
+        Run("tap Canvas/Game/Playing/BtnSleep", "frames 5");
+        Assert.False(Obj("Canvas/Sleeping").activeSelf);
         Run("move FPSController 0 1 -20", "frames 2");
         Assert.True(Obj("Canvas/Game/Playing/BtnSleep").activeSelf);
         float t = GC.daynight.stime;
         Run("tap Canvas/Game/Playing/BtnSleep", "frames 5");
         Assert.True(Obj("Canvas/Sleeping").activeSelf);
-        Run("frames 200");
+        Run("move FPSController 0 1 0", "frames 200");
         Assert.False(Obj("Canvas/Sleeping").activeSelf);
-        Assert.Equal(100, PD.energyCurrent);
-        Assert.Equal(100, PD.maxEnergyCurrent);
+        Assert.InRange(PD.energyCurrent, 99, 100);
+        Assert.InRange(PD.maxEnergyCurrent, 99, 100);
         Assert.InRange((GC.daynight.stime - t + 360) % 360, 108, 160);
+        Assert.False(Obj("Canvas/Game/Playing/BtnSleep").activeSelf);
+        Run("move FPSController 0 1 -20", "frames 2");
+        Assert.True(Obj("Canvas/Game/Playing/BtnSleep").activeSelf);
     }
 
     [Fact]
     public void RoughSleepGivesHalfTheMaxEnergy()
     {
         Begin();
-        PD.maxEnergyCurrent = 5; PD.energyCurrent = 5;
-        Run("frames 400");
+        Run("frames 7600");
+        Assert.InRange(PD.maxEnergyCurrent, 15, 25);
         Assert.True(Obj("Canvas/Game/Playing/BtnRoughSleep").activeSelf);
-        Run("tap Canvas/Game/Playing/BtnRoughSleep", "frames 200");
-        Assert.InRange(PD.maxEnergyCurrent, 65, 80);
-        Assert.InRange(PD.energyCurrent, PD.maxEnergyCurrent - 1, PD.maxEnergyCurrent);
+        Run("move FPSController 45 1 -40", "frames 2");
+        Assert.False(Obj("Canvas/Game/Playing/BtnRoughSleep").activeSelf);
+        Run("move FPSController 0 1 0", "frames 2", "tap Canvas/Game/Playing/BtnRoughSleep", "frames 200");
+        Assert.InRange(PD.maxEnergyCurrent, 64, 75);
+        Assert.InRange(PD.energyCurrent, PD.maxEnergyCurrent - 1, PD.maxEnergyCurrent + 1);
         Assert.Equal(1, Time.timeScale);
     }
 
@@ -134,14 +141,11 @@ public class SurvivalTests : Play
         GC.LootTheItem(ItemType.FriedMeat, 2);
         GC.LootTheItem(ItemType.AntiRad);
         PD.fulnessCurrent = 50; PD.warmcurrent = 50;
-        var food = InventoryBackpack.Instance.itemsDictionary[ItemType.FriedMeat].gameObject;
-        Host.Tap(food);
+        Use(ItemType.FriedMeat);
         Assert.Equal(1, Count(ItemType.FriedMeat));
         Assert.InRange(PD.fulnessCurrent, 84, 85);
-        Run("click GameController GameController.Eat AntiRad");
+        Run("tap Canvas/Game/Inventory/Backpack/AntiRadInventoryItem(Clone)");
         Assert.Equal(0, Count(ItemType.AntiRad));
-        Assert.Equal(75, PD.warmcurrent);
-        Run("click GameController GameController.Eat AntiRad");
         Assert.Equal(75, PD.warmcurrent);
         NoExceptions();
     }

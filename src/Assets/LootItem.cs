@@ -170,7 +170,11 @@ public class LootItem : MonoBehaviour
 				type = candidates [Random.Range (0, candidates.Count)];
 				sf.type = type;
 				sf.count = Random.Range (min, max);
-				whatToLoot.Add (sf);
+				CraftingIngredient drawn = whatToLoot.Find (w => w.type == type);
+				if (drawn != null)
+					drawn.count += sf.count;
+				else
+					whatToLoot.Add (sf);
 			}
 		}
 	}

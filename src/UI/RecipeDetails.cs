@@ -30,8 +30,14 @@ public class RecipeDetails : MonoBehaviour
 		UpdateCount();
 	}
 
+	void OnEnable()
+	{
+		UpdateCount();
+	}
+
 	public void UpdateCount()
 	{
+		craftButton.SetActive(recipe != null && recipe.ingredients != null && RecipesWindow.CanCraft(recipe));
 		if (recipe == null || recipe.ingredients == null)
 		{
 			return;
@@ -43,7 +49,6 @@ public class RecipeDetails : MonoBehaviour
 			text += ItemsSetup.Instance.GetName(ingredient.type) + " " + RecipesWindow.Count(ingredient.type) + "/" + ingredient.count + "\n";
 		}
 		ingredientsText.text = text.TrimEnd('\n');
-		craftButton.SetActive(RecipesWindow.CanCraft(recipe));
 	}
 
 	/// <summary>

@@ -30,6 +30,15 @@ public class RecipesWindow : MonoBehaviour
 		UpdateAvailability();
 	}
 
+	// рецепты приходят от DataLoader через несколько секунд после старта
+	void Update()
+	{
+		if (buttons.Count != ItemsSetup.Instance.recipes.Length)
+		{
+			UpdateAvailability();
+		}
+	}
+
 	public static bool CanCraft(CraftingRecipe recipe)
 	{
 		foreach (CraftingIngredient ingredient in recipe.ingredients)

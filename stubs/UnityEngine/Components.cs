@@ -87,7 +87,17 @@ namespace UnityEngine
     {
         public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public readonly List<string> triggers = new List<string>();
-        public void SetTrigger(string n) => triggers.Add(n);
+        readonly Dictionary<string, (string method, float delay)> events = new Dictionary<string, (string, float)>();
+
+        /// The host gives a trigger's clip an animation event: its method is called on this object's behaviours after the delay.
+        public void AddEvent(string trigger, string method, float delay) => events[trigger] = (method, delay);
+
+        public void SetTrigger(string n)
+        {
+            triggers.Add(n);
+            if (events.TryGetValue(n, out var e))
+                Engine.Delay(e.delay, () => { if (this && isActiveAndEnabled) foreach (var m in GetComponents<MonoBehaviour>()) Engine.Call(m, e.method); });
+        }
         public void SetFloat(string n, float v) => parameters[n] = v;
         public void SetBool(string n, bool v) => parameters[n] = v;
     }

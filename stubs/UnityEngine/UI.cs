@@ -104,7 +104,7 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float value;
+        public float value { get; set; }
     }
 
     public class Scrollbar : Selectable

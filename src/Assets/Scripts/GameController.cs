@@ -219,6 +219,7 @@ public class GameController : MonoBehaviour {
     public void LoadAllItems(){
         playerXP = PlayerPrefs.GetInt("playerXP", 0);
         Day = PlayerPrefs.HasKey("Day") ? PlayerPrefs.GetInt("Day") : 1;
+        daynight.dayCounter.text = "DAY " + Day;
 
         playerLVL = PlayerPrefs.GetInt("playerLVL", 1);
         for (int i = 1; i < 20; i++) Analytics.MonoSingleton<Analytics.Flurry>.Instance.EndLogEvent("Timed-Event Level " + ((int)i).ToString());
@@ -408,6 +409,7 @@ public class GameController : MonoBehaviour {
         if (go != null) {
             isBuild = true;
             go = (GameObject)Instantiate(go, hitInfo.point + playerController.transform.forward, go.transform.rotation);
+            creator.objtype = it;
             creator.UpdateObj2(go, ItemsSetup.Instance.itemsDictionary[it].buildMode);
         } else {
             isBuild = false;

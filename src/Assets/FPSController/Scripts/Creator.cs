@@ -111,6 +111,7 @@ public class Creator : MonoBehaviour
             else
             {
                 RendMesh.material = Of;
+                gc.btnCreator.transform.localScale = new Vector3(0, 0, 0);
             }
         }
         else
@@ -139,7 +140,7 @@ public class Creator : MonoBehaviour
         else
         {
             canbuild = true;
-            if (type == ItemType.Boat)
+            if (objtype == ItemType.Boat)
                 canbuild = false;
         }
     }

@@ -16,7 +16,7 @@ public class CraftingObject : MonoBehaviour
 	void OnTriggerExit(Collider coll)
 	{
 		if (coll.CompareTag("Player"))
-			SetNearFire(false);
+			SetNearFire(GameController.Instance.playerController.craftingObjects.Exists(c => c != this));
 	}
 
 	void SetNearFire(bool on)

@@ -28,9 +28,9 @@ public class ElkaController : MonoBehaviour
 			}
 		}
 
-		elkas[0].gameObject.SetActive(true);
+		elkas[Mathf.Min(currentActiveElka, elkas.Length - 1)].gameObject.SetActive(true);
         // Set, important for the clock Invoke works
-        if (currentActiveElka < 3)
+        if (currentActiveElka < elkas.Length)
         {
             GameController.Instance.pointer.SetTarget(elkas[currentActiveElka].transform);
             // Activate map target (is Invoked in gameController)

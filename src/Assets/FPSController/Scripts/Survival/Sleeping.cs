@@ -8,6 +8,7 @@ public class Sleeping : MonoBehaviour
 {
 	public float sleepSeconds = 3f;
 	public float timeSpend = 0.3f;
+	bool playerNear;
 
 	public void Sleeeep()
 	{
@@ -27,18 +28,18 @@ public class Sleeping : MonoBehaviour
 		gc.faderBlack1.color = Color.clear;
 		gc.faderBlack2.color = Color.clear;
 		gc.textSleeping.SetActive(false);
-		gc.btnSleep.SetActive(true);
+		gc.btnSleep.SetActive(playerNear);
 	}
 
 	void OnTriggerEnter(Collider coll)
 	{
 		if (coll.CompareTag("Player"))
-			GameController.Instance.btnSleep.SetActive(true);
+			GameController.Instance.btnSleep.SetActive(playerNear = true);
 	}
 
 	void OnTriggerExit(Collider coll)
 	{
 		if (coll.CompareTag("Player"))
-			GameController.Instance.btnSleep.SetActive(false);
+			GameController.Instance.btnSleep.SetActive(playerNear = false);
 	}
 }
