@@ -9,13 +9,16 @@ public class CraftingTests : Play
     public void RecipesLoadAndOnlyWhatTheBackpackHoldsCanBeCrafted()
     {
         Begin();
+        Restart();
+        Run("frames 2", "tap Canvas/Game/Playing/BtnInventory", "frames 1");
+        Assert.Empty(Obj("Canvas/Game/Inventory/Recipes").GetComponentsInChildren<Button>());
+        Assert.False(Obj("Canvas/Game/Inventory/RecipeDetails/BtnCraft").activeSelf);
         Run("frames 250");
         var recipes = ItemsSetup.Instance.recipes;
         Assert.Equal(new[] { ItemType.Axe, ItemType.Campfire, ItemType.Wall, ItemType.Boat }, recipes.Select(r => r.result));
         Assert.Equal(ItemType.Stone, recipes[0].ingredients[1].type);
         Assert.Equal(2, recipes[0].ingredients[1].count);
         GC.LootTheItem(ItemType.Wood, 4);
-        Run("tap Canvas/Game/Playing/BtnInventory", "frames 1");
         var buttons = Obj("Canvas/Game/Inventory/Recipes").GetComponentsInChildren<Button>();
         Assert.Equal("Axe", buttons[0].GetComponentInChildren<Text>().text);
         Assert.Equal(new[] { false, false, true, false }, buttons.Select(b => b.GetComponent<Image>().color == Color.white));
@@ -50,6 +53,14 @@ public class CraftingTests : Play
         Run("tap Canvas/Game/Playing/BtnCook");
         Assert.Equal(1, Count(ItemType.Meat));
         Assert.Equal(1, Count(ItemType.FriedMeat));
+
+        // a campfire built beside the fire: leaving one while at the other keeps cooking and warmth
+        GC.LootTheItem(ItemType.Campfire);
+        Run("move FPSController 0 1 15", "frames 2");
+        Use(ItemType.Campfire);
+        Run("frames 2", "tap Canvas/Game/Playing/BtnCreate", "move FPSController 0 1 19", "frames 2", "move FPSController 0 1 21", "frames 2");
+        Assert.True(GC.canCook && PD.nearFire);
+        Assert.True(Obj("Canvas/Game/Playing/BtnCook").activeSelf);
         Run("move FPSController 0 1 0", "frames 10");
         Assert.False(GC.canCook);
         Assert.False(Obj("Canvas/Game/Playing/BtnCook").activeSelf);

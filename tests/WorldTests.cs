@@ -19,6 +19,9 @@ public class WorldTests : Play
         Assert.True(dn.sun.intensity < 0.1f && dn.sun.intensity != noonLight);
         Assert.Equal(dn.stime, Obj("DayNightSurvival").transform.eulerAngles.z, 1);
         Assert.InRange(((180 - dn.stime - Obj("Canvas/Game/Playing/DayNightIndicator").transform.eulerAngles.z) % 360 + 540) % 360 - 180, -0.5f, 0.5f);
+        Restart();
+        Run("frames 1");
+        Assert.Equal("DAY 2", Get("Canvas/Game/Playing/Day", "Text.text"));
     }
 
     [Fact]
@@ -72,17 +75,23 @@ public class WorldTests : Play
         Assert.Equal(0, GC.fog.mask.GetPixel((int)far.x, (int)far.y).a);
     }
 
+    void Decorate(int tree, int toys)
+    {
+        Run("move FPSController 35 1 20", "frames 2", $"move FPSController {30 + 10 * tree} 1 30", "frames 2");
+        for (int i = 0; i < toys; i++) Run("tap Canvas/Game/Playing/BtnToy");
+    }
+
     [Fact]
-    public void ToysDecorateTheTreesAndThePointerMovesOn()
+    public void ToysGatheredInTheWorldDecorateTheTreesAndThePointerMovesOn()
     {
         Begin();
         Assert.True(Obj("ChristmasWorld/Elka[0]").activeSelf);
         Assert.False(Obj("ChristmasWorld/Elka[1]").activeSelf);
         Assert.Equal(Obj("ChristmasWorld/Elka[0]").transform, GC.pointer.target);
-        GC.LootTheItem(ItemType.Toy, 11);
-        Run("move FPSController 30 1 30", "frames 2");
-        Assert.True(Obj("Canvas/Game/Playing/BtnToy").activeSelf);
-        Run("tap Canvas/Game/Playing/BtnToy");
+        Gather(30, 24);
+        Gather(40, 24);
+        Assert.Equal(20, Count(ItemType.Toy));
+        Decorate(0, 1);
         Assert.Equal(5, GC.scores);
         Assert.True(Obj("ChristmasWorld/Elka[0]/Toy[0]").activeSelf);
         Assert.Equal(1, C<AudioSource>("SoundManager/soundToy").plays);
@@ -91,19 +100,31 @@ public class WorldTests : Play
         Assert.True(Obj("ChristmasWorld/Elka[0]/Star").activeSelf);
         Assert.True(C<AudioSource>("SoundManager/soundElka").plays > 0);
         Assert.False(Obj("Canvas/Game/Playing/BtnToy").activeSelf);
-        Assert.Equal(1, Count(ItemType.Toy));
+        Assert.Equal(10, Count(ItemType.Toy));
         Assert.True(Obj("ChristmasWorld/Elka[1]").activeSelf);
         Assert.Equal(Obj("ChristmasWorld/Elka[1]").transform, GC.pointer.target);
         Assert.Equal(MapPointHolder.MapPointType.Elka, C<MapaPoint>("ChristmasWorld/Elka[1]").type);
         Run("frames 210");
         Assert.False(Obj("ChristmasWorld/Elka[0]/Firework").activeSelf);
 
-        Run("tap Canvas/Game/Playing/BtnSave");
-        Application.Quit();
-        Start();
+        // after loading, the tree in play stands with the pointer and the map mark on it
+        Restart();
         Run("frames 2");
         Assert.Equal(10, C<Elka>("ChristmasWorld/Elka[0]").currentToy);
         Assert.True(Obj("ChristmasWorld/Elka[0]/Toy[9]").activeSelf);
+        Assert.True(Obj("ChristmasWorld/Elka[1]").activeSelf);
+        Assert.Equal(Obj("ChristmasWorld/Elka[1]").transform, GC.pointer.target);
+        Decorate(1, 1);
+        Assert.True(Obj("ChristmasWorld/Elka[1]/Toy[0]").activeSelf);
+
+        Gather(50, 24);
+        Decorate(1, 9);
+        Decorate(2, 10);
+        Restart();
+        Run("frames 2");
+        Assert.True(Obj("ChristmasWorld/Elka[3]").activeSelf);
+        Assert.Equal(Obj("ChristmasWorld/Elka[3]").transform, GC.pointer.target);
+        Assert.Equal(MapPointHolder.MapPointType.Elka, C<MapaPoint>("ChristmasWorld/Elka[3]").type);
         NoExceptions();
     }
 
@@ -149,7 +170,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void TheFlowerGrowsChangesTheTreesLootAndHealsWhenTheTreeGoes()
+    public void TheFlowersTreeGivesMoreInFullBloomAndTheFlowerHealsWhenTheTreeGoes()
     {
         Begin();
         var flower = C<Flower>("Flower");
@@ -157,16 +178,23 @@ public class WorldTests : Play
         Run("frames 260");
         Assert.Equal(age + 5, flower.ilife);
         Assert.Equal(flower.ilife / 50f, flower.transform.localScale.x, 3);
-        flower.ilife = 60;
-        Run("frames 50");
-        Assert.Equal(2, C<TreeController>("FlowerTree").loot.ingredients[0].count);
+        Gather(-10, -40);
+        Assert.Equal(1, Count(ItemType.Wood));
+        Assert.Null(Obj("FlowerTree"));
+        Restart();
+
+        Run("frames 2600");
         PD.healthCurrent = 50;
+        flower = C<Flower>("Flower");
+        Assert.InRange(flower.ilife, 50, 150);
+        Gather(-10, -40);
+        Assert.Equal(3, Count(ItemType.Wood));
         float heal = flower.gethealthcur;
-        Object.Destroy(Obj("FlowerTree"));
+        float health = PD.healthCurrent;
         Run("frames 50");
         Assert.Null(Obj("Flower"));
         Assert.True(heal > 0);
-        Assert.Equal(50 + heal, PD.healthCurrent, 0);
+        Assert.Equal(health + heal, PD.healthCurrent, 0);
     }
 
     [Fact]
