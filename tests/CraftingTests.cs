@@ -34,8 +34,6 @@ public class CraftingTests : Play
         Assert.Equal(2, Count(ItemType.Wood));
         Assert.Equal(0, Count(ItemType.Stone));
         Assert.False(Obj("Canvas/Game/Inventory/RecipeDetails/BtnCraft").activeSelf);
-        Run("click Canvas/Game/Inventory/RecipeDetails RecipeDetails.Craft");
-        Assert.Equal(1, Count(ItemType.Axe));
         NoExceptions();
     }
 

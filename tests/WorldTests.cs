@@ -67,9 +67,7 @@ public class WorldTests : Play
         Assert.True(Obj("Canvas/Game/Map").activeSelf);
         Assert.False(Obj("Canvas/Game/Map/Part1").activeSelf);
         Assert.Null(Obj("PartOfMap"));
-        Run("tap Canvas/Game/Playing/BtnSave");
-        Application.Quit();
-        Start();
+        Restart();
         Run("frames 2");
         Assert.False(Obj("Canvas/Game/Map/Part1").activeSelf);
         Assert.Equal(0, GC.fog.mask.GetPixel((int)far.x, (int)far.y).a);

@@ -1,5 +1,6 @@
-// Stand-in of Unity's rendering, sound and animation components: they hold the values set on them;
-// nothing is drawn or heard. Texture2D keeps its pixels and reads and writes PNG through BigGustave.
+// Stand-in of Unity's rendering, sound and animation components: they hold the values set on them (an Animator also
+// calls the event a scene gives a trigger's clip); nothing is drawn or heard. Texture2D keeps its pixels and reads and
+// writes PNG through BigGustave.
 using System;
 using System.Collections.Generic;
 using System.IO;
