@@ -42,7 +42,6 @@ public class InventoryTests : Play
         int tries = 0;
         Gather(38, -40);
         Assert.False(Obj("Canvas/Game/Playing/BtnLoot").activeSelf);
-        Run(Loot, "frames 80");
         while (Count(ItemType.Fish) == 0 && tries++ < 50) Gather(38, -40);
         Assert.InRange(tries, 1, 49);
         Gather(36, -30);
