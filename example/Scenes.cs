@@ -91,8 +91,12 @@ public static class Scenes
 
     public static void Menu()
     {
-        Obj("MenuManager").AddComponent<MenuManager>();
+        var menu = Obj("MenuManager").AddComponent<MenuManager>();
         Obj("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+        var canvas = Obj("Canvas");
+        canvas.AddComponent<Canvas>();
+        Btn("Play", canvas, "Play", () => menu.LoadLevel("game"));
+        Btn("GamePage", canvas, "Game page", () => menu.OpenGameURL("https://example.org"));
     }
 
     public static void Game()
@@ -312,11 +316,12 @@ public static class Scenes
         var tutor = Obj("Tutor", canvas);
         Txt("Text", tutor, "Gather, craft, build and keep warm");
         var win = Obj("Win", canvas);
+        var pause = Obj("Pause", canvas);
         var sleeping = Txt("Sleeping", canvas, "Sleeping...").gameObject;
         var faders = Obj("Faders", canvas);
         var faderBlack1 = Img("Black1", faders); var faderBlack2 = Img("Black2", faders);
         faderBlack1.color = faderBlack2.color = Color.clear;
-        foreach (var g in new[] { lose, tutor, win, sleeping }) g.SetActive(false);
+        foreach (var g in new[] { lose, tutor, win, pause, sleeping }) g.SetActive(false);
         var google = Obj("GoogleOnly", canvas); var amazon = Obj("AmazonOnly", canvas);
         var switcher = canvas.AddComponent<AdsVersionSwitcher>();
         switcher.showInGoogle = new[] { google }; switcher.showInAmazon = new[] { amazon };
@@ -588,7 +593,9 @@ public static class Scenes
         On(btnInventory, () => inventory.SetActive(true), () => playing.SetActive(false), () => gc.SetPause(true));
         On(btnMap, () => map.SetActive(true), () => gc.ADSCounter("map"));
         On(btnSave, gc.SaveAllItems);
-        On(btnPause, () => gc.SetPause(true), () => gc.ADSCounter("pause"));
+        On(btnPause, () => pause.SetActive(true), () => gc.SetPause(true), () => gc.ADSCounter("pause"));
+        On(Btn("Resume", pause, "Resume"), () => pause.SetActive(false), () => gc.SetPause(false));
+        On(Btn("Menu", pause, "Menu"), gc.LoadMenu);
         On(Btn("Close", inventory, "Close"), wc.CloseInventory);
         On(Btn("Close", boxPanel, "Close"), gc.poot2backpack, wc.CloseInventory);
         On(Btn("Close", map, "Close"), () => map.SetActive(false));

@@ -71,12 +71,16 @@ public class SaveTests : Play
     public void MenuAndBack()
     {
         Begin();
-        Run("click GameController GameController.LoadMenu", "frames 1");
+        Gather(10, 0);
+        var wood = Count(ItemType.Wood);
+        Run("tap Canvas/Game/Playing/BtnSave", "tap Canvas/Game/Playing/BtnPause", "tap Canvas/Pause/Menu", "frames 1");
         Assert.NotNull(Obj("MenuManager"));
         Assert.Null(Obj("GameController"));
+        Assert.Equal(1, Time.timeScale);
         Assert.Equal(300, PlayerPrefs.GetInt("money"));
-        Run("click MenuManager MenuManager.OpenGameURL https://example.org", "click MenuManager MenuManager.LoadLevel game", "frames 2");
-        Assert.NotNull(Obj("GameController"));
+        Run("tap Canvas/GamePage", "tap Canvas/Play", "frames 2");
+        Assert.True(wood > 0);
+        Assert.Equal(wood, Count(ItemType.Wood));
         NoExceptions();
     }
 
@@ -93,7 +97,7 @@ public class SaveTests : Play
             var full = PD.fulnessCurrent;
             Run("frames 50");
             Assert.Equal(full, PD.fulnessCurrent);
-            Run("click GameController GameController.SetPause false", "frames 50");
+            Run("tap Canvas/Pause/Resume", "frames 50");
             Assert.True(PD.fulnessCurrent < full);
             Assert.True(GC.soundMain.isPlaying);
         }
