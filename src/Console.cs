@@ -365,6 +365,11 @@ public class Console : MonoBehaviour
         Application.logMessageReceived += HandleUnityLog;
     }
 
+    private void OnDestroy()
+    {
+        Application.logMessageReceived -= HandleUnityLog;
+    }
+
     private void Update()
     {
         UpdateVariableListeners();
@@ -802,12 +807,13 @@ public class Console : MonoBehaviour
     {
         if (saveLogs)
         {
-            PlayerPrefs.SetInt("Console_logCount", textList.Count);
-            for (int j = Mathf.Min(LOG_SAVE_MAX, textList.Count-1); j >= 0; j--)
+            int first = Mathf.Max(0, textList.Count - LOG_SAVE_MAX);
+            PlayerPrefs.SetInt("Console_logCount", textList.Count - first);
+            for (int j = textList.Count - 1 - first; j >= 0; j--)
             {
-                PlayerPrefs.SetString("Console_log" + j, textList[j].text);
-                PlayerPrefs.SetInt("Console_type" + j, (int)textList[j].type);
-                PlayerPrefs.SetInt("Console_rows" + j, textList[j].rows);
+                PlayerPrefs.SetString("Console_log" + j, textList[first + j].text);
+                PlayerPrefs.SetInt("Console_type" + j, (int)textList[first + j].type);
+                PlayerPrefs.SetInt("Console_rows" + j, textList[first + j].rows);
             }
         }
     }
@@ -877,7 +883,8 @@ public class Console : MonoBehaviour
     {
         infoScrollView.SetActive(show);
         hided = !show;
-        openButton.SetActive(hided);
+        if (openButton != null)
+            openButton.SetActive(hided);
         if (hided)
         {
             lastMode = currentMode;

@@ -88,5 +88,27 @@ public class ConsoleTests : Play
         Open();
         Press("1");
         Assert.Contains(LogLines(), t => t.text.StartsWith("line 0//"));
+
+        // past a hundred logs the latest hundred are kept
+        for (int i = 0; i < 150; i++) Debug.Log("log " + i);
+        Assert.Equal(100, PlayerPrefs.GetInt("Console_logCount"));
+        Application.Quit();
+        Start();
+        Run("frames 2");
+        Open();
+        Press("1");
+        Assert.DoesNotContain(LogLines(), t => t.text == "");
+        Assert.Contains(LogLines(), t => t.text.StartsWith("log 14"));
+        Assert.DoesNotContain(LogLines(), t => t.text.StartsWith("line 0//"));
+    }
+
+    [Fact]
+    public void TheConsoleOfAnUnloadedSceneLogsNoMore()
+    {
+        Begin();
+        Run("tap Canvas/Game/Playing/BtnPause", "tap Canvas/Pause/Menu", "frames 1");
+        int kept = PlayerPrefs.GetInt("Console_logCount");
+        for (int i = 0; i < 10; i++) Debug.Log("menu " + i);
+        Assert.Equal(kept, PlayerPrefs.GetInt("Console_logCount"));
     }
 }

@@ -48,6 +48,11 @@ public class CraftingTests : Play
         Run("move FPSController 0 1 20", "frames 10");
         Assert.True(PD.warmcurrent > 51);
         Assert.True(Obj("Canvas/Game/Playing/BtnCook").activeSelf);
+        // with no room for the fried meat the raw meat is kept
+        PD.InventoryMaxSize = PD.InventorySize;
+        Run("tap Canvas/Game/Playing/BtnCook");
+        Assert.Equal(2, Count(ItemType.Meat));
+        PD.InventoryMaxSize = 20;
         Run("tap Canvas/Game/Playing/BtnCook");
         Assert.Equal(1, Count(ItemType.Meat));
         Assert.Equal(1, Count(ItemType.FriedMeat));

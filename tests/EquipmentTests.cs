@@ -50,6 +50,7 @@ public class EquipmentTests : Play
         Assert.Equal("Jacket", GC.Body.SlotImage.sprite.name);
         Assert.Equal(0, Count(ItemType.Jacket));
 
+        Run("tap Canvas/Game/Inventory/Clothes/Head"); // an empty slot
         Run("tap Canvas/Game/Inventory/Backpack/SmallBagInventoryItem(Clone)");
         Assert.Equal(max + 5, PD.InventoryMaxSize);
         Run("tap Canvas/Game/Inventory/Backpack/BigBagInventoryItem(Clone)");
@@ -63,6 +64,12 @@ public class EquipmentTests : Play
         PD.ChangeHealth(-10);
         Assert.InRange(PD.healthCurrent, 112, 113);
         Assert.Equal(9, GC.clothController.clothes[ItemType.Jacket].Durability);
+        // the armour takes from damage, not from healing
+        float hurt = PD.healthCurrent;
+        GC.LootTheItem(ItemType.FriedMeat);
+        Use(ItemType.FriedMeat);
+        Assert.Equal(hurt + 5, PD.healthCurrent, 3);
+        Run("tap Canvas/Game/Inventory/Close");
         GC.clothController.clothes[ItemType.Jacket].Durability = 0;
         Run("frames 2");
         Assert.Equal("0%", Get("Canvas/Game/Playing/Armor", "Text.text"));

@@ -11,8 +11,11 @@ public class SurvivalTests : Play
         PD.fulnessCurrent = 29;
         PD.warmcurrent = 0.05f;
         PD.energyCurrent = 50;
+        PD.waterCurrent = 0;
         Run("frames 10");
-        Assert.True(PD.fulnessCurrent < 29 && PD.waterCurrent < 100 && PD.energyCurrent > 50);
+        Assert.True(PD.fulnessCurrent < 29 && PD.energyCurrent > 50 && PD.healthCurrent < 100);
+        // thirst hurts quietly, like hunger and cold
+        Assert.DoesNotContain("GetHit", GC.weaponController.cameraAnimator.triggers);
         Assert.Contains("I am hungry", logs.Concat(LootJournal.Instance.messages.Select(m => m.text)));
         Assert.Contains(LootJournal.Instance.messages, m => m.text == "I am freezing");
         Run("frames 20");
@@ -25,6 +28,7 @@ public class SurvivalTests : Play
         PD.ChangeHealth(-85);
         Run("frames 10");
         Assert.Contains(LootJournal.Instance.messages, m => m.text == "I should die soon");
+        PD.barWater = null; // the water bar is optional
         Run("frames 110");
         Assert.Empty(LootJournal.Instance.messages);
         NoExceptions();
@@ -45,6 +49,9 @@ public class SurvivalTests : Play
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(100, PD.healthCurrent);
         Assert.True(GC.playerController.isActive);
+        GC.playerController.Win();
+        Assert.True(Obj("Canvas/Win").activeSelf);
+        Assert.False(Obj("Canvas/Lose").activeSelf);
         NoExceptions();
     }
 

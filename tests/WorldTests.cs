@@ -42,6 +42,10 @@ public class WorldTests : Play
         C<RandomRain>("Weather").timer = 0;
         Run("frames 2");
         Assert.True(rain.on);
+        C<RandomRain>("Weather").timer = 0;
+        Run("frames 2");
+        Assert.False(rain.on);
+        Assert.False(rain.prain.enableEmission || rain.prain2.enableEmission);
     }
 
     [Fact]

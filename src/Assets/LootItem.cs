@@ -169,7 +169,7 @@ public class LootItem : MonoBehaviour
 				}
 				type = candidates [Random.Range (0, candidates.Count)];
 				sf.type = type;
-				sf.count = Random.Range (min, max);
+				sf.count = Random.Range (min, max + 1);
 				CraftingIngredient drawn = whatToLoot.Find (w => w.type == type);
 				if (drawn != null)
 					drawn.count += sf.count;
@@ -206,7 +206,7 @@ public class LootItem : MonoBehaviour
     public void TakeItem(int i)
     {
         whatToLoot.RemoveAt(i);
-        if (whatToLoot.Count <= 0) 
+        if (whatToLoot.Count <= 0 && doDestroyObject) 
         {
             if (GetComponent<BotController>())
                 GetComponent<BotController>().Disappear();

@@ -43,7 +43,7 @@ public class ArmoryItemSprite : MonoBehaviour
         ItemStats cloth = ItemsSetup.Instance.itemsDictionary[Type];
         ClothesStats c = cloth as ClothesStats;
 
-        if (c.slot == Slot.bag)
+        if (c != null && c.slot == Slot.bag)
         {
             print("рюкзак снять нельзя");
             return;

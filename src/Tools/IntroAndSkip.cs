@@ -101,6 +101,7 @@ public class IntroAndSkip : MonoBehaviour
 			playIntro.FinishCamera();
 			gameController.SwitchIntro(true);
 			gameController.OpenTutor();
+			currentPage++;
 		}
 		else
 		{

@@ -40,7 +40,7 @@ public class LootJournal : MonoBehaviour
 			{
 				if (messages[i].time < Time.unscaledTime)
 				{
-					DeleteItem(i);
+					DeleteItem(i--);
 					fUpdate = true;
 				}
 			}

@@ -98,7 +98,7 @@ public class BoxPack : InventoryPanel
 		InventoryItem item = Instantiate(itemPrefab).GetComponent<InventoryItem>();
 		item.type = type;
 		ItemStats itemStats = ItemsSetup.Instance.itemsDictionary[type];
-		Image itemImage = item.GetComponentInChildren<Image>();
+		Image itemImage = item.GetComponentsInChildren<Image>().First(img => img.gameObject != item.gameObject);
 		itemImage.sprite = itemStats.inventoryItemSprite;
 		return item;
 	}
@@ -122,6 +122,7 @@ public class BoxPack : InventoryPanel
 				{
 					itemsDictionary.Remove(type[i]);
 					Destroy(item.gameObject);
+					CurrentSize--;
 				}
 				item.count = count[i];
 			}
@@ -148,10 +149,11 @@ public class BoxPack : InventoryPanel
 		if (itemsDictionary.ContainsKey(type))
 		{
 			item = itemsDictionary[type];
-			if (count <= 0)
+			if (item.count + count <= 0)
 			{
 				itemsDictionary.Remove(type);
 				Destroy(item.gameObject);
+				CurrentSize--;
 			}
 			item.count += count;
 		}

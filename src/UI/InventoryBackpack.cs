@@ -91,7 +91,6 @@ public class InventoryBackpack : InventoryPanel
 	{
 		if (itemsDictionary.ContainsKey(type)) 
 		{
-			UpdateEmptyButtons();
 			print("removeItem " + type);
 			InventoryItem item = itemsDictionary[type];
 			if (item.count > 1) 
@@ -104,6 +103,7 @@ public class InventoryBackpack : InventoryPanel
 				GameController.Instance.playerData.InventorySize--;
 				Destroy(item.gameObject);
 			}
+			UpdateEmptyButtons();
 		}
 	}
 
@@ -131,7 +131,7 @@ public class InventoryBackpack : InventoryPanel
 		InventoryItem item = Instantiate(itemPrefab).GetComponent<InventoryItem>();
 		item.type = type;
 		ItemStats itemStats = ItemsSetup.Instance.itemsDictionary[type];
-		Image itemImage = item.GetComponentInChildren<Image>();
+		Image itemImage = item.GetComponentsInChildren<Image>().First(img => img.gameObject != item.gameObject);
 		itemImage.sprite = itemStats.inventoryItemSprite;
 		return item;
 	}
@@ -141,7 +141,7 @@ public class InventoryBackpack : InventoryPanel
 	/// </summary>
 	public void UpdateItemCount(ItemType type, int count)
 	{
-		if (count > 0)
+		if (count > 0 || itemsDictionary.ContainsKey(type))
 		{
 			InventoryItem item;
 			if (itemsDictionary.ContainsKey(type))
@@ -150,6 +150,7 @@ public class InventoryBackpack : InventoryPanel
 				if (count <= 0)
 				{
 					itemsDictionary.Remove(type);
+					GameController.Instance.playerData.InventorySize--;
 					Destroy(item.gameObject);
 				}
 				item.count = count;
@@ -177,7 +178,7 @@ public class InventoryBackpack : InventoryPanel
 	/// </summary>
 	public void UpdateItemsCount()
 	{
-		int length = itemsDictionary.Count;
+		int length = GameController.Instance.playerData.counterGathered.Count;
 
 		List<ItemType> statisticTemp = new List<ItemType>();
 		for (int i = 0; i < length; i++)

@@ -25,7 +25,8 @@ public class VehicleAirplane : MonoBehaviour {
         pltr.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>().m_UseHeadBob = true;
         pltr.GetComponent<CharacterController>().enabled = false;
         btn.transform.localScale = new Vector3(0, 0, 0);
-        pltr.rotation = Quaternion.Euler(0, pltr.rotation.y, 0);
+        pltr.rotation = Quaternion.Euler(0, pltr.rotation.eulerAngles.y, 0);
+        pltr.GetComponent<AudioSource>().enabled = true;
     }
 
     void Awake() {

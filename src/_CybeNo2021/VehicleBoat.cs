@@ -22,7 +22,8 @@ public class VehicleBoat : MonoBehaviour {
         pltr.GetComponent<Rigidbody>().useGravity = true;
         pltr.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>().m_UseHeadBob = true;
         GameController.Instance.buttonExitFromVehicle.transform.localScale = new Vector3(0, 0, 0);
-        pltr.rotation = Quaternion.Euler(0, pltr.rotation.y, 0);
+        pltr.rotation = Quaternion.Euler(0, pltr.rotation.eulerAngles.y, 0);
+        pltr.GetComponent<AudioSource>().enabled = true;
     }
 
     void Awake() {

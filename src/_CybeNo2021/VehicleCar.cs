@@ -22,7 +22,8 @@ public class VehicleCar : MonoBehaviour {
         pltr.GetComponent<Rigidbody>().useGravity = true;
         pltr.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>().m_UseHeadBob = true;
         btn.transform.localScale = new Vector3(0, 0, 0);
-        pltr.rotation = Quaternion.Euler(0, pltr.rotation.y, 0);
+        pltr.rotation = Quaternion.Euler(0, pltr.rotation.eulerAngles.y, 0);
+        pltr.GetComponent<AudioSource>().enabled = true;
     }
     void Awake() {
         lerpSpeed = 0.0025f;

@@ -42,5 +42,7 @@ public class MapPointHolder : MonoBehaviour {
             }
 
         }
+        for (int i = 0; i < icons.Count; i++)
+            icons[i].SetActive(i < stats.Length);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in of Unity's player loop: scene loading, Awake/OnEnable/Start/FixedUpdate/Update/LateUpdate/OnDisable,
+// Stand-in of Unity's player loop: scene loading, Awake/OnEnable/Start/FixedUpdate/Update/LateUpdate/OnDisable/OnDestroy,
 // coroutines, Invoke, end-of-frame Destroy and the copy made by Instantiate. The host (the example) drives it
 // with RegisterScene, LoadScene and Frame.
 using System;
@@ -166,13 +166,14 @@ namespace UnityEngine
             if (o is GameObject g)
             {
                 foreach (var ch in g.transform.children.ToList()) Kill(ch.gameObject);
-                foreach (var c in g.components.ToList()) { if (c is MonoBehaviour m && m.awoken && Live(m)) Call(m, "OnDisable"); c.destroyed = true; }
+                foreach (var c in g.components.ToList()) { if (c is MonoBehaviour m && m.awoken && Live(m)) Call(m, "OnDisable"); if (c is MonoBehaviour d && d.awoken) Call(d, "OnDestroy"); c.destroyed = true; }
                 g.destroyed = true;
                 if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform); else roots.Remove(g);
             }
             else if (o is Component c)
             {
                 if (c is MonoBehaviour m && m.awoken && Live(m)) Call(m, "OnDisable");
+                if (c is MonoBehaviour d && d.awoken) Call(d, "OnDestroy");
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }

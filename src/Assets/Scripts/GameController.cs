@@ -382,7 +382,8 @@ public class GameController : MonoBehaviour {
         bool hasItem = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Meat);
         if (hasItem && canCook) {
             LootTheItem(ItemType.FriedMeat);
-            ConsumeItem(ItemType.Meat);
+            if (canloot)
+                ConsumeItem(ItemType.Meat);
             weaponController.CloseInventory();
             soundFry.Play();
  
@@ -470,13 +471,12 @@ public class GameController : MonoBehaviour {
     }
 	
     public void ProcessLoot(Collider other, bool isEnter) {
-        btnLoot.SetActive(isEnter);
-
         if (isEnter) {
             if (!lootsInRange.Contains(other)) lootsInRange.Add(other);
         } else {
             if (lootsInRange.Contains(other)) lootsInRange.Remove(other);
         }
+        btnLoot.SetActive(lootsInRange.Count(l => l != null) > 0);
     }
 
 
@@ -557,7 +557,8 @@ public class GameController : MonoBehaviour {
                                     }
                                 }
                             }
-                            SetPause(false);
+                            if (playerData.gameState == GameState.Pause)
+                                SetPause(false);
                             if (canLootAll && !loot.IsWater)
                                 btnLoot.SetActive(false);
                             if (!canLootAll)
@@ -571,6 +572,7 @@ public class GameController : MonoBehaviour {
                         }
                     }else {
                         scores += loot.money;
+                        canloot = true;
                     }
                 }
                 if (canloot) {

@@ -213,7 +213,7 @@ public class Creator : MonoBehaviour
                 FloorBuild = false;
                 GetComponent<MeshRenderer>().enabled = true;
             }
-            if (buildMode == buildMode.Normal)
+            if (buildMode == buildMode.Normal && objtype != ItemType.Boat)
             {
                 canbuild = true;
             }
@@ -231,7 +231,7 @@ public class Creator : MonoBehaviour
             if (tree[i].layer == 8)
             {
                 if (tree[i] == obj)
-                    break;
+                    continue;
                 print(Vector3.Distance(obj.transform.position, tree[i].transform.position) + "  " + (transform.position - offsetPosition) + "  " + tree[i].transform.position);
                 if (Vector3.Distance(transform.position - offsetPosition, tree[i].transform.position) < 0.1f)
                     return;
@@ -283,6 +283,7 @@ public class Creator : MonoBehaviour
         rend.mesh = null;
         FindAllFloor();
         canbuild = false;
+        Destroy(gameObject.GetComponent<BoxCollider>());
     }
 
     public void DeleteNonBuildOnject()
@@ -309,5 +310,6 @@ public class Creator : MonoBehaviour
         rend.mesh = null;
         FindAllFloor();
         canbuild = false;
+        Destroy(gameObject.GetComponent<BoxCollider>());
     }
 }

@@ -309,7 +309,7 @@ public class PlayerData : MonoBehaviour
                 waterCurrent += waterRegenModifier;
                 if (waterCurrent < 0)
                 {
-                    ChangeHealth(waterCurrent);
+                    ChangeHealth(waterCurrent, false);
                 }
             }
             if (healthInfoTimer > 0.0f)
@@ -355,7 +355,7 @@ public class PlayerData : MonoBehaviour
 
     public void UpdateMaxEnergy()
     {
-        maxEnergyCurrent = Mathf.Clamp(maxEnergyCurrent, 0, energyMax);
+        maxEnergyCurrent = Mathf.Clamp(maxEnergyCurrent, 0, maxEnergyMax);
         barMaxEnergy.SetCurrent((int)maxEnergyCurrent);
         if (maxEnergyCurrent < 1)
         {
@@ -407,7 +407,8 @@ public class PlayerData : MonoBehaviour
     public void UpdateWater()
     {
         waterCurrent = Mathf.Clamp(waterCurrent, 0, waterMax);
-        barWater.SetCurrent((int)waterCurrent);
+        if (barWater != null)
+            barWater.SetCurrent((int)waterCurrent);
     }
 
     public void TestChangeHealth(float amount)
@@ -423,7 +424,7 @@ public class PlayerData : MonoBehaviour
     public void ChangeHealth(float amount, bool withAnimation = true, bool withEffect = true)
     {
         lastHit = Time.time;
-        healthCurrent += amount * Mathf.Max(0f, 1.0f - cc.GetFullResistance());
+        healthCurrent += amount < 0 ? amount * Mathf.Max(0f, 1.0f - cc.GetFullResistance()) : amount;
         if (amount < 0)
         {
             redEffectAnimator.SetFloat("Health", healthCurrent/healthMax);

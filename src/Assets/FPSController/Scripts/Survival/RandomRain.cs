@@ -19,6 +19,7 @@ public class RandomRain : MonoBehaviour
 		{
 			t = 0;
 			rain.on = !rain.on;
+			rain.prain.enableEmission = rain.prain2.enableEmission = rain.on;
 			if (rain.on)
 				timer = Random.Range(20f, 60f);
 			else
