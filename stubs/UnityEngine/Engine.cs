@@ -166,18 +166,27 @@ namespace UnityEngine
             if (o is GameObject g)
             {
                 foreach (var ch in g.transform.children.ToList()) Kill(ch.gameObject);
-                foreach (var c in g.components.ToList()) { if (c is MonoBehaviour m && m.awoken && Live(m)) Call(m, "OnDisable"); if (c is MonoBehaviour d && d.awoken) Call(d, "OnDestroy"); c.destroyed = true; }
+                foreach (var c in g.components.ToList()) { Leave(c); c.destroyed = true; }
                 g.destroyed = true;
                 if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform); else roots.Remove(g);
             }
             else if (o is Component c)
             {
-                if (c is MonoBehaviour m && m.awoken && Live(m)) Call(m, "OnDisable");
-                if (c is MonoBehaviour d && d.awoken) Call(d, "OnDestroy");
+                Leave(c);
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
             else o.destroyed = true;
+        }
+
+        /// A woken behaviour that goes is disabled (if it was live) and told it is destroyed.
+        static void Leave(Component c)
+        {
+            if (c is MonoBehaviour m && m.awoken)
+            {
+                if (Live(m)) Call(m, "OnDisable");
+                Call(m, "OnDestroy");
+            }
         }
 
         static MethodInfo Find(Type t, string name)
