@@ -104,17 +104,17 @@ public class Console : MonoBehaviour
         protected string GetStringValueFromListener(VariableListener vl)
         {
             var value = string.Empty;
-            object o = (vl.gameObject.GetComponent(vl.className).GetType().GetField(vl.variableName).GetValue((vl.gameObject.GetComponent(vl.className))));
+            object o = vl.gameObject.GetComponent(vl.className).GetType().GetField(vl.variableName).GetValue(vl.gameObject.GetComponent(vl.className));
             switch (vl.type)
             {
                 case VariableType.Int:
                     value = ((int)o).ToString();
                     break;
                 case VariableType.Float:
-                    value = string.Format("{0,6:F2}", ((float)o));
+                    value = string.Format("{0,6:F2}", (float)o);
                     break;
                 case VariableType.String:
-                    value = ((string)o);
+                    value = (string)o;
                     break;
                 case VariableType.Bool:
                     if ((bool)o) value = "true"; else { value = "false"; }
@@ -125,13 +125,13 @@ public class Console : MonoBehaviour
 
         protected T GetValueFromListener<T>(VariableListener vl)
         {
-            object o = (vl.gameObject.GetComponent(vl.className).GetType().GetField(vl.variableName).GetValue((vl.gameObject.GetComponent(vl.className))));
+            object o = vl.gameObject.GetComponent(vl.className).GetType().GetField(vl.variableName).GetValue(vl.gameObject.GetComponent(vl.className));
             return (T)o;
         }
 
         protected void SetValueFromListener<T>(VariableListener vl,T value)
         {
-            vl.gameObject.GetComponent(vl.className).GetType().GetField(vl.variableName).SetValue((vl.gameObject.GetComponent(vl.className)), value);
+            vl.gameObject.GetComponent(vl.className).GetType().GetField(vl.variableName).SetValue(vl.gameObject.GetComponent(vl.className), value);
         }
 
     }
@@ -155,7 +155,7 @@ public class Console : MonoBehaviour
         public override void UpdateValue()
         {
             var _info = (VariableListener)info;
-            txt.text = _info.variableName + " = " + GetStringValueFromListener((_info));
+            txt.text = _info.variableName + " = " + GetStringValueFromListener(_info);
         }
     }
 
@@ -203,7 +203,7 @@ public class Console : MonoBehaviour
         public override void UpdateValue()
         {
             var _info = (VariableListener)info;
-            txt.text = _info.variableName + " = " + GetStringValueFromListener((_info));
+            txt.text = _info.variableName + " = " + GetStringValueFromListener(_info);
         }
 
         public void EditValue(bool increase)
@@ -596,7 +596,7 @@ public class Console : MonoBehaviour
                 customOutput += findNames[findNames.Length - 2] + ", ";
             }
         }
-        customOutput += "// time: " + ((Mathf.Floor(Time.time * 10) / 10).ToString()) + "s.";
+        customOutput += "// time: " + (Mathf.Floor(Time.time * 10) / 10).ToString() + "s.";
 
         PrintMessage(logString + customOutput, type);
     }
@@ -824,11 +824,9 @@ public class Console : MonoBehaviour
         if (hided) currentMode = Mode.TempLog;
         SaveLogs();
 
-        var it = 0;
         while (0 < visibleLogs.Count)
         {
             DeleteVisibleLog(0);
-            it++;
         }
 
         switch (mode)
@@ -960,8 +958,7 @@ public class Console : MonoBehaviour
             }
             else
             {
-                var th = LOG_SAVE_EVERY;
-                for (int i=0;i<th;i++)
+                for (int i=0;i<LOG_SAVE_EVERY;i++)
                 {
                     go = NewTextBox();
                     PutItemToPool(go);

@@ -13,7 +13,7 @@ public class AdsCounter : MonoBehaviour
 		{
 			if (AdsCounter._instance == null)
 			{
-				AdsCounter._instance = (UnityEngine.Object.FindObjectOfType(typeof(AdsCounter)) as AdsCounter);
+				AdsCounter._instance = UnityEngine.Object.FindObjectOfType<AdsCounter>();
 			}
 			return AdsCounter._instance;
 		}

@@ -6,7 +6,7 @@ public class WeaponsStrenght : MonoBehaviour {
 		private static WeaponsStrenght _instance;
 		public static WeaponsStrenght Instance {
 				get {
-						if(_instance == null && _instance == null) {
+						if(_instance == null) {
 								_instance = FindObjectOfType<WeaponsStrenght>();
 						}
 			

@@ -29,8 +29,8 @@ public class FogOfWar : MonoBehaviour {
 
     public void UpdateFog() {
         Vector3 playerPositionMap = stats.GlobalToMap(GameController.Instance.pltr.position);
-        float XP = ((RectTransform)maskSprite.GetComponent(typeof(RectTransform))).rect.width;
-        float YP = ((RectTransform)maskSprite.GetComponent(typeof(RectTransform))).rect.height;
+        float XP = maskSprite.GetComponent<RectTransform>().rect.width;
+        float YP = maskSprite.GetComponent<RectTransform>().rect.height;
         int maskPositionX = Mathf.RoundToInt((((playerPositionMap.x * 2f / XP) + 1f) / 2f) * TEXTURE_WIDTH);
         int maskPositionY = Mathf.RoundToInt((((playerPositionMap.y * 2f / YP) + 1f) / 2f) * TEXTURE_HEIGHT);
         FillAtPoint(maskPositionX, maskPositionY);
@@ -41,7 +41,7 @@ public class FogOfWar : MonoBehaviour {
     public void LoadMask(Texture2D _mask) {
         timer = UPDATE_TIME;
         mask = _mask;
-        if ((mask == null)) {
+        if (mask == null) {
             CreateNewMask();
         }
         UpdateFog();

@@ -29,7 +29,7 @@ public class MapPointHolder : MonoBehaviour {
         for (int i = 0; i < stats.Length; i++) {
             MapaPoint stat = stats[i];
             if (icons.Count == i) {
-                GameObject icon = (GameObject)Instantiate(iconPrefab);
+                GameObject icon = Instantiate(iconPrefab);
                 icon.transform.SetParent(transform);
                 icons.Add(icon);
             }

@@ -209,7 +209,7 @@ public class GameController : MonoBehaviour {
             playerXPtogetLVLprev = (int)((playerLVL-1) * Mathf.Sqrt(playerLVL-1))*15;
             GameObject.Find("LANRIDORFlurry").GetComponent<LANRIDORFlurry>().pSetEventNameKeyVal("GetXP", "GetXP","level" + playerLVL.ToString());
 
-            for (int i = 1; i < 20; i++) Analytics.MonoSingleton<Analytics.Flurry>.Instance.EndLogEvent("Timed-Event Level " + ((int)i).ToString());
+            for (int i = 1; i < 20; i++) Analytics.MonoSingleton<Analytics.Flurry>.Instance.EndLogEvent("Timed-Event Level " + i.ToString());
             Analytics.MonoSingleton<Analytics.Flurry>.Instance.BeginLogEvent("Timed-Event Level " + playerLVL.ToString());
 
         }
@@ -222,7 +222,7 @@ public class GameController : MonoBehaviour {
         daynight.dayCounter.text = "DAY " + Day;
 
         playerLVL = PlayerPrefs.GetInt("playerLVL", 1);
-        for (int i = 1; i < 20; i++) Analytics.MonoSingleton<Analytics.Flurry>.Instance.EndLogEvent("Timed-Event Level " + ((int)i).ToString());
+        for (int i = 1; i < 20; i++) Analytics.MonoSingleton<Analytics.Flurry>.Instance.EndLogEvent("Timed-Event Level " + i.ToString());
         Analytics.MonoSingleton<Analytics.Flurry>.Instance.BeginLogEvent("Timed-Event Level " + playerLVL.ToString());
 
         playerXPtogetLVL = (int)(playerLVL * Mathf.Sqrt(playerLVL)) * 15;
@@ -254,8 +254,8 @@ public class GameController : MonoBehaviour {
         if (PlayerPrefs.HasKey("PPX") && PlayerPrefs.HasKey("PPY") && PlayerPrefs.HasKey("PPZ") &&
             PlayerPrefs.HasKey("PRX") && PlayerPrefs.HasKey("PRY") && PlayerPrefs.HasKey("PRZ"))
         {
-            Vector3 newPos = new Vector3((int)PlayerPrefs.GetInt("PPX"), (int)PlayerPrefs.GetInt("PPY") + 1, (int)PlayerPrefs.GetInt("PPZ"));
-            Vector3 newRot = new Vector3((int)PlayerPrefs.GetInt("PRX"), (int)PlayerPrefs.GetInt("PRY"), (int)PlayerPrefs.GetInt("PRZ"));
+            Vector3 newPos = new Vector3(PlayerPrefs.GetInt("PPX"), PlayerPrefs.GetInt("PPY") + 1, PlayerPrefs.GetInt("PPZ"));
+            Vector3 newRot = new Vector3(PlayerPrefs.GetInt("PRX"), PlayerPrefs.GetInt("PRY"), PlayerPrefs.GetInt("PRZ"));
             GameObject.Find("FPSController").transform.position = newPos + new Vector3(0, 1, 0);
             GameObject.Find("FPSController").transform.rotation = Quaternion.Euler(newRot);
         }
@@ -285,14 +285,12 @@ public class GameController : MonoBehaviour {
         PlayerPrefs.SetInt("PPX", (int)pos.x);
         PlayerPrefs.SetInt("PPY", (int)pos.y);
         PlayerPrefs.SetInt("PPZ", (int)pos.z);
-        Vector3 prot;
-        Quaternion q = GameObject.Find("FPSController").transform.rotation;
-        prot = q.eulerAngles;
+        Vector3 prot = GameObject.Find("FPSController").transform.rotation.eulerAngles;
         PlayerPrefs.SetInt("PRX", (int)prot.x);
         PlayerPrefs.SetInt("PRY", (int)prot.y);
         PlayerPrefs.SetInt("PRZ", (int)prot.z);
        
-        PlayerPrefs.SetInt("Day", (int)Day);
+        PlayerPrefs.SetInt("Day", Day);
         PlayerPrefs.SetInt("scores", scores);
         PlayerPrefs.SetInt("playerXP", playerXP);
         PlayerPrefs.SetInt("playerLVL", playerLVL);
@@ -409,7 +407,7 @@ public class GameController : MonoBehaviour {
     GameObject CreateObject(ItemType it, GameObject go, Quaternion q, Vector3 voffset, bool isBuild = false, int type = -1) {
         if (go != null) {
             isBuild = true;
-            go = (GameObject)Instantiate(go, hitInfo.point + playerController.transform.forward, go.transform.rotation);
+            go = Instantiate(go, hitInfo.point + playerController.transform.forward, go.transform.rotation);
             creator.objtype = it;
             creator.UpdateObj2(go, ItemsSetup.Instance.itemsDictionary[it].buildMode);
         } else {
@@ -425,7 +423,7 @@ public class GameController : MonoBehaviour {
                 btnCreator.transform.localScale = new Vector3(1, 1, 1);
                 btnCreatorCancel.transform.localScale = new Vector3(1, 1, 1);
                 Slider.transform.localScale = new Vector3(1, 1, 1);
-                (creator).objtype = it;
+                creator.objtype = it;
                 }
         } else {
             ConsumeItem(it);

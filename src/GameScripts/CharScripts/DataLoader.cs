@@ -52,7 +52,7 @@ public class DataLoader : MonoBehaviour
                 {
                     strLine = strLines[i].Split('\t');
 
-                    recipes[i].result = (ItemType)(int)System.Enum.Parse(typeof(ItemType), strLine[0]);
+                    recipes[i].result = (ItemType)System.Enum.Parse(typeof(ItemType), strLine[0]);
                 }
             }
 
@@ -65,7 +65,7 @@ public class DataLoader : MonoBehaviour
                     for (int j = 0; j < (strLine.Length - 1) / 2; j++)
                     {
                         recipes[i].ingredients[j] = new CraftingIngredient();
-                        recipes[i].ingredients[j].type = (ItemType)(int)System.Enum.Parse(typeof(ItemType), strLine[j * 2 + 1]);
+                        recipes[i].ingredients[j].type = (ItemType)System.Enum.Parse(typeof(ItemType), strLine[j * 2 + 1]);
                         recipes[i].ingredients[j].count = int.Parse(strLine[j * 2 + 2]);
                     }
                 }

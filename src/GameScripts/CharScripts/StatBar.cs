@@ -25,7 +25,7 @@ public class StatBar : MonoBehaviour {
 	public void SetCurrent(int a)
 	{
 		pcur = Mathf.Clamp(a, 0, pmax);
-		dx = (float)pcur / (float)pmax;
+		dx = (float)pcur / pmax;
 		dx = Mathf.Clamp01(dx);
 		indicatorImage.fillAmount = dx;
 	}
@@ -37,7 +37,7 @@ public class StatBar : MonoBehaviour {
 
 	void Update()
 	{
-		dx = (float)pcur / (float)pmax;
+		dx = (float)pcur / pmax;
 		dx = Mathf.Clamp01(dx);
 		indicatorImage.fillAmount = dx;
 		if (textIndicator != null)

@@ -122,7 +122,7 @@ public class Creator : MonoBehaviour
     {
         GetComponent<MeshRenderer>().enabled = true;
         buildMode = bMode;
-        gameObject.AddComponent<BoxCollider>().isTrigger = true; ;
+        gameObject.AddComponent<BoxCollider>().isTrigger = true;
         rend.mesh = obj.GetComponent<ReferenceOnMeshFilter>().Mesh.sharedMesh;
         transform.localScale = obj.transform.localScale;
         transform.rotation = obj.transform.rotation;

@@ -83,7 +83,7 @@ public class PlayerController : MonoBehaviour
 	public void Death()
 	{
 		isActive = false;
-        GameController.Instance.scoresToNewLife = 500 + 200 * (int)((float)GameController.Instance.scores / 200.0f);
+        GameController.Instance.scoresToNewLife = 500 + 200 * (int)(GameController.Instance.scores / 200.0f);
         Debug.LogWarning("YOU DIE!");
 		GameObject.Find("sndDie").GetComponent<AudioSource>().Play();
 		GBNFlurry.Instance.pSetEventStr("Dead");

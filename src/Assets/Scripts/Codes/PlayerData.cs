@@ -136,7 +136,7 @@ public class PlayerData : MonoBehaviour
             if (energyRegenStore == 0)
             {
                 energyRegenStore = energyRegenPerSecond * Time.fixedDeltaTime;
-            };
+            }
             return energyRegenStore;
         }
     }
@@ -148,7 +148,7 @@ public class PlayerData : MonoBehaviour
             if (maxEnergyRegenStore == 0)
             {
                 maxEnergyRegenStore = maxEnergyRegenPerSecond * Time.fixedDeltaTime;
-            };
+            }
             return maxEnergyRegenStore;
         }
     }
