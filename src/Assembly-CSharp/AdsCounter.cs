@@ -40,10 +40,10 @@ public class AdsCounter : MonoBehaviour
 	}
 	public void ADSCounter(string type)
 	{
-		int num = PlayerPrefs.GetInt("ads_" + type, 0) + 1;
+		int count = PlayerPrefs.GetInt("ads_" + type, 0) + 1;
 		if (type == "levelUp")
 		{
-			if (num != 0 && num % 1 == 0)
+			if (count != 0 && count % 1 == 0)
 			{
 				GBNHZshow.Instance.ShowNow();
 			}
@@ -52,7 +52,7 @@ public class AdsCounter : MonoBehaviour
 		{
 			if (type == "pause")
 			{
-				if (num != 0 && num % 3 == 0)
+				if (count != 0 && count % 3 == 0)
 				{
 					GBNHZshow.Instance.ShowNow();
 				}
@@ -61,14 +61,14 @@ public class AdsCounter : MonoBehaviour
 			{
 				if (type == "hurt")
 				{
-					if (num != 0 && num % 1 == 0)
+					if (count != 0 && count % 1 == 0)
 					{
 						this.lastHurt = Time.time;
 					}
 				}
 			}
 		}
-		print("adsCounter: " + type + " " + num);
-		PlayerPrefs.SetInt("ads_" + type, num);
+		print("adsCounter: " + type + " " + count);
+		PlayerPrefs.SetInt("ads_" + type, count);
 	}
 }

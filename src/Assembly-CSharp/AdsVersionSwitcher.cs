@@ -6,14 +6,14 @@ public class AdsVersionSwitcher : MonoBehaviour
 	public GameObject[] showInAmazon;
 	private void Start()
 	{
-		bool flag = true;
+		bool googleVersion = true;
 		for (int i = 0; i < this.showInGoogle.Length; i++)
 		{
-			this.showInGoogle[i].SetActive(flag);
+			this.showInGoogle[i].SetActive(googleVersion);
 		}
 		for (int j = 0; j < this.showInAmazon.Length; j++)
 		{
-			this.showInAmazon[j].SetActive(!flag);
+			this.showInAmazon[j].SetActive(!googleVersion);
 		}
 	}
 }

@@ -16,7 +16,7 @@ public class WeaponsStrenght : MonoBehaviour {
 
 		public WeaponController WC;
 		public ScreenItem screenItem;
-		private bool flag;
+		private bool broken;
 		private float t;
 		private ItemType itcurrent;
 		public float strenght = 10;
@@ -29,10 +29,10 @@ public class WeaponsStrenght : MonoBehaviour {
 		}
 
 		public void Breaking(int damage){
-				if(!flag && GameController.Instance.weaponController.currentWeaponType != ItemType.Fists){
+				if(!broken && GameController.Instance.weaponController.currentWeaponType != ItemType.Fists){
 						GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId].Durability -= damage;
 						if(GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId].Durability <= 0){
-								flag = true;
+								broken = true;
 								t = 1;
 						}
 				}
@@ -53,12 +53,12 @@ public class WeaponsStrenght : MonoBehaviour {
 				GameController.Instance.Equip(ItemType.Fists);
 				GameController.Instance.ConsumeItem(it);
 				LootJournal.Instance.AddText(it + " is broken", ItemsSetup.Instance.itemsDictionary[it].inventoryItemSprite);
-				flag = false;
+				broken = false;
 		}
 
 		public void Update(){
 				UpdateScreenImage();
-				if(flag){
+				if(broken){
 						t -= Time.deltaTime;
 						if(t < 0){
 								BreakWeapon(GameController.Instance.weaponController.currentWeaponType);

@@ -156,25 +156,25 @@ public class LootItem : MonoBehaviour
 		for (int i = 0; i < countSlot; i++) {
 			if (Random.Range (0, 100) <= K) {
 		
-				CraftingIngredient sf = new CraftingIngredient ();
+				CraftingIngredient ingredient = new CraftingIngredient ();
 				List<ItemType> candidates = new List<ItemType> ();
 
 					foreach (var item in ItemsSetup.Instance.itemsDictionary.Keys) {
 				
-					var item2 = ItemsSetup.Instance.itemsDictionary[item];
-					if (item2.Grade == Grade) {
+					var stats = ItemsSetup.Instance.itemsDictionary[item];
+					if (stats.Grade == Grade) {
 							
 							candidates.Add (item);
 						}
 				}
 				type = candidates [Random.Range (0, candidates.Count)];
-				sf.type = type;
-				sf.count = Random.Range (min, max + 1);
+				ingredient.type = type;
+				ingredient.count = Random.Range (min, max + 1);
 				CraftingIngredient drawn = whatToLoot.Find (w => w.type == type);
 				if (drawn != null)
-					drawn.count += sf.count;
+					drawn.count += ingredient.count;
 				else
-					whatToLoot.Add (sf);
+					whatToLoot.Add (ingredient);
 			}
 		}
 	}

@@ -27,19 +27,19 @@ public class BuyResource : MonoBehaviour
 	{
 		if (gc.scores >= cost)
 		{
-			bool b = false;
+			bool hasRoom = false;
 			if (GameController.Instance.playerData.InventorySize < GameController.Instance.playerData.InventoryMaxSize)
 			{
-				b = true;
+				hasRoom = true;
 			}
 			else
 			{
 				if (InventoryBackpack.Instance.HaveItem(itemt))
 				{
-					b = true;
+					hasRoom = true;
 				}
 			}
-			if(b)
+			if(hasRoom)
 			{
 				gc.LootTheItem(itemt, count, false);
 				gc.scores -= cost;

@@ -34,7 +34,7 @@ public class InventoryBackpack : InventoryPanel
 	{
 		int maxInv = GameController.Instance.playerData.InventoryMaxSize;
 		int currentInv = itemsDictionary.Count;
-		int summator = maxInv - currentInv;
+		int emptyCount = maxInv - currentInv;
 		int count = emptyList.Count;
 		UnityEngine.Debug.LogWarning("Переписать!");
 		for (int i = 0; i < count; i++)
@@ -43,7 +43,7 @@ public class InventoryBackpack : InventoryPanel
 			Destroy(item);
 			emptyList.RemoveAt(0);
 		}
-		for (int i = 0; i < summator; i++)
+		for (int i = 0; i < emptyCount; i++)
 		{
 			var item = Instantiate(emptyItemPrefab);
 			item.transform.SetParent(transform);

@@ -5,12 +5,12 @@ public class Trap : MonoBehaviour {
     public Transform p1;
     public Transform p2;
 
-    bool b;
+    bool sprung;
 
     public float life = 10;
 
     void Update() {
-        if (b) {
+        if (sprung) {
             life -= Time.deltaTime;
             if (life < 0) {
                 Destroy(gameObject);
@@ -19,14 +19,14 @@ public class Trap : MonoBehaviour {
     }
 
     void OnTriggerEnter(Collider col) {
-        if (!b) {
+        if (!sprung) {
             if (col.CompareTag("Animal") || col.CompareTag("Bot")) {
                 col.GetComponent<BotController>().HealthCurrent = 0;
                 GameObject.Find("sndTrap").GetComponent<AudioSource>().Play();
                 GetComponent<Rigidbody>().AddForce(0, 60, 0);
                 p1.Rotate(-90, 0, 0);
                 p2.Rotate(90, 0, 0);
-                b = true;
+                sprung = true;
             }
         }
     }

@@ -14,7 +14,7 @@ public class VehicleAirplane : MonoBehaviour {
     private GameObject btn;
     private float lerpSpeed;
 
-    float h, v, acc, acct, accc, qe;
+    float h, v, acc, acct, thrust, qe;
 
     Vector3 vdown = new Vector3(0, -1, 0);
 
@@ -77,20 +77,20 @@ public class VehicleAirplane : MonoBehaviour {
                 }
 
                 if (Mathf.Abs(acc) > 0.1f) {
-                    accc += Time.fixedDeltaTime;
-                    if (accc > 5)
-                        accc = 5;
+                    thrust += Time.fixedDeltaTime;
+                    if (thrust > 5)
+                        thrust = 5;
 
-                    rb.AddForce(transform.up * accc / 4.5f);
+                    rb.AddForce(transform.up * thrust / 4.5f);
 
                     transform.Rotate(speedRot * -0.011f * Time.fixedDeltaTime, 0, 0);
                 } else {
-                    accc -= Time.fixedDeltaTime * 0.25f;
-                    if (accc < 0)
-                        accc = 0;
+                    thrust -= Time.fixedDeltaTime * 0.25f;
+                    if (thrust < 0)
+                        thrust = 0;
                 }
                 rb.AddForce(transform.forward * speed * 0.5f);
-                rb.AddForce(transform.forward * speed * accc / 5f);
+                rb.AddForce(transform.forward * speed * thrust / 5f);
             } else
                 if (!inAir) {
                 rb.drag = 2.5f;
@@ -103,18 +103,18 @@ public class VehicleAirplane : MonoBehaviour {
                 }
 
                 if (Mathf.Abs(acc) > 0.1f) {
-                    accc += Time.fixedDeltaTime;
-                    if (accc > 5)
-                        accc = 5;
+                    thrust += Time.fixedDeltaTime;
+                    if (thrust > 5)
+                        thrust = 5;
 
                     rb.AddForce(transform.up * rb.velocity.sqrMagnitude * 0.15f * acc);
                     rb.AddTorque(transform.right * speedRot * -0.07f);
                 } else {
-                    accc -= Time.fixedDeltaTime * 0.25f;
-                    if (accc < 0)
-                        accc = 0;
+                    thrust -= Time.fixedDeltaTime * 0.25f;
+                    if (thrust < 0)
+                        thrust = 0;
                 }
-                rb.AddForce(transform.forward * speed * accc / 5f);
+                rb.AddForce(transform.forward * speed * thrust / 5f);
             }
         }
     }

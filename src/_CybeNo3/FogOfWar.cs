@@ -29,10 +29,10 @@ public class FogOfWar : MonoBehaviour {
 
     public void UpdateFog() {
         Vector3 playerPositionMap = stats.GlobalToMap(GameController.Instance.pltr.position);
-        float XP = maskSprite.GetComponent<RectTransform>().rect.width;
-        float YP = maskSprite.GetComponent<RectTransform>().rect.height;
-        int maskPositionX = Mathf.RoundToInt((((playerPositionMap.x * 2f / XP) + 1f) / 2f) * TEXTURE_WIDTH);
-        int maskPositionY = Mathf.RoundToInt((((playerPositionMap.y * 2f / YP) + 1f) / 2f) * TEXTURE_HEIGHT);
+        float mapWidth = maskSprite.GetComponent<RectTransform>().rect.width;
+        float mapHeight = maskSprite.GetComponent<RectTransform>().rect.height;
+        int maskPositionX = Mathf.RoundToInt((((playerPositionMap.x * 2f / mapWidth) + 1f) / 2f) * TEXTURE_WIDTH);
+        int maskPositionY = Mathf.RoundToInt((((playerPositionMap.y * 2f / mapHeight) + 1f) / 2f) * TEXTURE_HEIGHT);
         FillAtPoint(maskPositionX, maskPositionY);
         mask.Apply();
         maskSprite.sprite = Sprite.Create(mask, new Rect(0, 0, mask.width, mask.height), new Vector2(0.5f, 0.5f), 100);

@@ -908,15 +908,15 @@ public class GameController : MonoBehaviour {
 
         PlayerPrefs.SetString("tutor", "true");
         PlayerPrefs.SetInt("t", 1);
-        cccrtb = true;
+        replayPending = true;
     }
 
     void ClearItem(ItemType it){
         PlayerPrefs.DeleteKey("item" + ((int)it).ToString());
     }
 
-    float cccrt = 0f;
-    bool cccrtb = false;
+    float replayTimer = 0f;
+    bool replayPending = false;
 
     public void SetPause(bool on){
         if (on){
@@ -1032,12 +1032,12 @@ public class GameController : MonoBehaviour {
 
         if (timer > 0f)
             MonoBehaviour.print(Time.time - timer);
-        if (cccrtb){
-            cccrt+=Time.unscaledDeltaTime;
-            if (cccrt>0.7f){
+        if (replayPending){
+            replayTimer+=Time.unscaledDeltaTime;
+            if (replayTimer>0.7f){
                 Application.LoadLevel("game");
                 Time.timeScale = 1;
-                cccrtb = false;
+                replayPending = false;
             }
         }
 

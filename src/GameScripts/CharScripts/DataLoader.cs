@@ -9,20 +9,20 @@ public class DataLoader : MonoBehaviour
 
     int k;
     int t;
-    bool b;
+    bool started;
 
     void Update()
     {
-        if (!b)
+        if (!started)
         {
             t++;
             if (t > 10)
             {
-                b = true;
+                started = true;
             }
         }
 
-        if (b)
+        if (started)
         {
             k++;
             if (k == 10)

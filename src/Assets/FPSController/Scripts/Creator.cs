@@ -11,8 +11,8 @@ public class Creator : MonoBehaviour
 
     public Material On,Of;
     GameController gc;
-    float tk;
-    float tkr;
+    float gridStep;
+    float angleStep;
 
     MeshFilter rend;
     MeshRenderer RendMesh;
@@ -36,8 +36,8 @@ public class Creator : MonoBehaviour
         gc.btnCreator.transform.localScale = new Vector3(0, 0, 0);
         gc.Slider.transform.localScale = new Vector3(0, 0, 0);
         fbGridSize = gc.fbGridSize;
-        tk = fbGridSize * 2;
-        tkr = 45;
+        gridStep = fbGridSize * 2;
+        angleStep = 45;
 
         rend = GetComponent<MeshFilter>();
         RendMesh = GetComponent<MeshRenderer>();
@@ -51,9 +51,9 @@ public class Creator : MonoBehaviour
     void UpdateObj(ItemType it,Transform tr,int k = 2)
     {
 
-        tk = fbGridSize * k;
-        tr.eulerAngles = new Vector3(offsetRotation.x, (slide.value * tkr) + offsetRotation.y, offsetRotation.z);
-        tr.position = new Vector3(Mathf.Round(target.position.x / tk) * tk, Mathf.Round(target.position.y / tk) * tk, Mathf.Round(target.position.z / tk) * tk);
+        gridStep = fbGridSize * k;
+        tr.eulerAngles = new Vector3(offsetRotation.x, (slide.value * angleStep) + offsetRotation.y, offsetRotation.z);
+        tr.position = new Vector3(Mathf.Round(target.position.x / gridStep) * gridStep, Mathf.Round(target.position.y / gridStep) * gridStep, Mathf.Round(target.position.z / gridStep) * gridStep);
 
 
         if(buildMode != buildMode.OnlyFloorCraft)

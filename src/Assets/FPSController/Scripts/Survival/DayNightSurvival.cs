@@ -99,9 +99,9 @@ public class DayNightSurvival : MonoBehaviour
             LootJournal.Instance.AddText(GameController.Instance.Day.ToString() + " days", null);
 		}
 
-        float hdr, hdg, hdb;
-        Color.RGBToHSV(fogColor, out hdr, out hdg, out hdb);
-        RenderSettings.fogColor = Color.HSVToRGB(hdr, hdg, hdb * 0.8f * time + hdb * 0.2f);
+        float hue, saturation, brightness;
+        Color.RGBToHSV(fogColor, out hue, out saturation, out brightness);
+        RenderSettings.fogColor = Color.HSVToRGB(hue, saturation, brightness * 0.8f * time + brightness * 0.2f);
 
         transform.rotation = Quaternion.Euler(rx, ry, stime);
 

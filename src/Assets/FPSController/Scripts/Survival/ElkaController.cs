@@ -10,8 +10,8 @@ public class ElkaController : MonoBehaviour
 	{
 		currentActiveElka = 0;
 	
-		var cch = FindObjectOfType<ChristmasWorld>();
-		elkas = cch.elkas;
+		var christmasWorld = FindObjectOfType<ChristmasWorld>();
+		elkas = christmasWorld.elkas;
 		
 		for (int i = 0; i < elkas.Length; i++)
 		{							
